@@ -1,0 +1,170 @@
+namespace EAD_Project.Controllers
+{
+    using EAD_Project.Models;
+    using System.Linq;
+    using System;
+    using System.Collections.Generic;
+    using System.Data;
+    using System.Data.Entity;
+    using System.Web;
+    using System.Web.Mvc;
+    using System.IO;
+    
+    public class AdminController : Controller
+    {
+        private Database1Entities2 dx = new Database1Entities2();
+
+        public IMobile mobile;
+        public AdminController(IMobile mobile)
+        {
+            this.mobile = mobile;
+        }
+        public ActionResult AddMobile()
+        {
+            string s = Session["name"].ToString();
+            if (s.Equals("Admin"))
+            {
+                return View();
+            }
+            else
+            {
+                return Redirect("~/Home/Login");
+            }
+
+
+        }
+        public ActionResult save(HttpPostedFileBase file, Mobile m)
+        {
+            if (file != null && file.ContentLength > 0)
+            {
+                var fileName = Path.GetFileName(file.FileName);
+                var path = Path.Combine(Server.MapPath("~/Images/"), fileName);
+                m.Path = "../Images/" + fileName.ToString();
+                file.SaveAs(path);
+
+
+            }
+            m.Status = "new";
+            mobile.save(m);
+
+            return Redirect("~/Mobile/uploadMobile");
+        }
+        public ActionResult deleteMobile()
+        {
+            string s = Session["name"].ToString();
+            if (s.Equals("Admin"))
+            {
+                return View();
+            }
+            else
+            {
+                return Redirect("~/Home/Login");
+            }
+
+        }
+        public ActionResult Delete()
+        {
+            Database1Entities2 db = new Database1Entities2();
+            var name = Request["n"];
+            var model = Request["m"];
+            var mn = db.Mobiles.Where(m => m.CompanyName.Equals(name) && m.Model.Equals(model)).FirstOrDefault();
+            if (mn != null)
+            {
+
+                db.Mobiles.Remove(mn);
+                db.SaveChanges();
+
+                return Redirect("~/Admin/deleteMobile");
+            }
+
+            return Redirect("~/Admin/deleteMobile");
+
+
+        }
+        public ActionResult updateMobile()
+        {
+
+            Database1Entities2 db = new Database1Entities2();
+            var name = Request["n"];
+            var model = Request["m"];
+            var mn = db.Mobiles.Where(m => m.CompanyName.Equals(name) && m.Model.Equals(model)).FirstOrDefault();
+            if (mn == null)
+            {
+                return HttpNotFound();
+            }
+            return View(mn);
+
+        }
+        public ActionResult up()
+        {
+            string s = Session["name"].ToString();
+            if (s.Equals("Admin"))
+            {
+                return View();
+            }
+            else
+            {
+                return Redirect("~/Home/Login");
+            }
+        }
+        public ActionResult Update(HttpPostedFileBase file, Mobile p)
+        {
+            if (file != null && file.ContentLength > 0)
+            {
+                var fileName = Path.GetFileName(file.FileName);
+                var path = Path.Combine(Server.MapPath("~/Images/"), fileName);
+                p.Path = "../Images/" + fileName.ToString();
+                file.SaveAs(path);
+
+
+
+            }
+            p.Status = "new";
+            var name = p.CompanyName;
+            var model = p.Model;
+            var x = dx.Mobiles.Where(m => m.CompanyName.Equals(name) && m.Model.Equals(model)).FirstOrDefault();
+            if (x == null)
+            {
+                return HttpNotFound();
+            }
+            dx.Mobiles.Remove(x);
+            dx.Mobiles.Add(p);
+
+            dx.SaveChanges();
+            return Redirect("~/Admin/AddMobile");
+        }
+        public ActionResult Index1()
+        {
+            string s = Session["name"].ToString();
+            if (s.Equals("Admin"))
+            {
+                Session["name"] = " ";
+            }
+            Database1Entities2 db = new Database1Entities2();
+            List<Mobile> list = db.Mobiles.ToList();
+            if (list.Count > 0)
+            {
+                do
+                {
+                    list.Add(list.First());
+
+                }
+                while (list.Count % 4 != 0);
+            }
+            ViewBag.t = list.Count;
+            ViewBag.p = "Login |";
+            return View(list);
+
+
+
+        }
+
+
+        protected override void Dispose(bool disposing)
+        {
+            dx.Dispose();
+            base.Dispose(disposing);
+        }
+    }
+
+}

@@ -1,0 +1,67 @@
+using Ead_project.Models;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace Ead_project.Controllers
+{
+    public class HomeController : Controller
+    {
+        public ActionResult Index()
+        {
+            return View();
+        }
+        public ViewResult Login()
+        {
+            var entities = new Database1Entities4();
+
+            List<Question> list = new List<Question>();
+            list = entities.Questions.ToList<Question>();
+
+            ViewBag.list = list;
+
+            return View();
+        }
+
+
+        public JsonResult CheckUserName()
+        {
+            string name = Request["UserName"];
+
+
+            return Json(true, JsonRequestBehavior.AllowGet);
+        }
+        public ViewResult quesans()
+        {
+            return View();
+
+        }
+        public ViewResult opquest()
+        {
+            string name = "demo_user";
+            var entities = new Database1Entities4();
+
+            List<Question> list2 = new List<Question>();
+            list2 = entities.Questions.Where(x => x.Username.Equals(name)).ToList<Question>();
+
+            ViewBag.list = list2;
+
+
+
+            return View();
+
+        }
+        public ViewResult Noti()
+        {
+
+            return View();
+        }
+        public ViewResult profile()
+        {
+
+            return View();
+        }
+    }
+}

@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using EAD_project.Models;
+namespace EAD_project.Controllers
+{
+    public class ManagerController : Controller
+    {
+        // GET: Manager
+        IManager m;
+        Database2Entities4 db = new Database2Entities4();
+        public ManagerController(IManager o)
+        {
+            m = o;
+        }
+        public ActionResult Index()
+        {
+            return View();
+        }
+        public ActionResult Addproduct()
+        {
+            return View();
+
+        }
+        public ActionResult Addproduct1()
+        {
+            return View();
+
+        }
+
+
+        [HttpPost]
+
+        public ActionResult add(product obj)
+        {
+            for (int i = 0; i < Request.Files.Count; i++)
+            {
+
+
+                var tmp = Request.Files[i];
+                string fileName = Path.GetFileName(tmp.FileName);
+                tmp.SaveAs(Server.MapPath("~\\Files\\" + fileName));
+                obj.image = fileName;
+
+
+            }
+
+            m.addProduct(obj);
+            return View("manager1");
+        }
+        public ActionResult changeproduct(string name)
+        {
+            product p = m.getObject(name);
+            return View(p);
+        }
+        [HttpPost]
+        public ActionResult update(string name)
+        {   
+            string f="";
+            string brand = Request["brand"];
+            int price = Int32.Parse(Request["price"]);
+            int quantity = Int32.Parse(Request["quantity"]);
+            for (int i = 0; i < Request.Files.Count; i++)
+            {
+
+
+                var tmp = Request.Files[i];
+                string fileName = Path.GetFileName(tmp.FileName);
+                tmp.SaveAs(Server.MapPath("~\\Files\\" + fileName));
+                  f = fileName;
+                
+
+            }
+            m.update(name, brand, price, quantity,f);
+
+            return View("manager1");
+        }
+        public ActionResult view()
+        {
+            return View(db.products.ToList());
+        }
+
+        public ActionResult remove(string name)
+        {
+            product p = m.getObject(name);
+
+            return View(p);
+        }
+
+        [HttpPost]
+        public ActionResult delete(string name)
+        {
+            m.delete(name);
+            return View("manager1");
+        }
+    }
+
+
+
+
+}

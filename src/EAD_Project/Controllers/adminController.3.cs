@@ -1,0 +1,231 @@
+using Ead_Project.Models;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace Ead_Project.Controllers
+{
+    public class adminController : Controller
+    {
+        IadminInterface adal;
+        Database1Entities db = new  Database1Entities();
+        public adminController(IadminInterface obj)
+        {
+            adal = obj;
+        }
+        // GET: admin
+        public ActionResult Index()
+        {
+
+
+            if (Session["aid"].Equals(1))
+            {
+                return View();
+            }
+            
+            return RedirectToAction("Index","Home");
+           
+        }
+
+        public ActionResult AddCar()
+        {
+
+            if (Session["aid"].Equals(1))
+            {
+                return View();
+            }
+
+            return RedirectToAction("Index","Home");
+        }
+        [HttpPost]
+        public ActionResult addCar(car c)
+        {
+            var img = Request.Files[0];
+            c.image = System.IO.Path.GetFileName(img.FileName);
+            if (c.image != "")
+            {
+                // specifying where you wanna save that image
+                string path = System.IO.Path.Combine(
+                                       Server.MapPath("~/images/"), c.image);
+                img.SaveAs(path); // saving
+            }
+            else
+            {
+                c.image = "pic1.jpg";
+            }
+          
+            adal.saveCar(c);
+
+            return RedirectToAction("AddCar");
+
+        }
+
+        public JsonResult getModel()
+        {            
+            int uid =Int32.Parse( Request["u"]);            
+            List<model> name = adal.getModel(uid);            
+            return Json(name, JsonRequestBehavior.AllowGet);
+        }
+
+        [HttpPost]
+        public ActionResult banner () {
+            HttpPostedFileBase postedFile = Request.Files[0];
+            string fileName = System.IO.Path.GetFileName(postedFile.FileName);
+            if (fileName != "")
+            {
+                string path = System.IO.Path.Combine(Server.MapPath("~/images/"), fileName);
+                postedFile.SaveAs(path);
+            }
+         
+            
+
+            return RedirectToAction("AddBanner");
+        }
+
+
+        public ActionResult AddBanner()
+        {
+
+            if (Session["aid"].Equals(1))
+            {
+                return View();
+            }
+
+            return RedirectToAction("Index", "Home");
+        }
+
+        public ActionResult AddSpecialOffer()
+        {
+
+            if (Session["aid"].Equals(1))
+            {
+                return View();
+            }
+
+            return RedirectToAction("Index","Home");
+        }
+
+        public ActionResult DeleteCar()
+        {
+          
+
+            if (Session["aid"].Equals(1))
+            {
+                return View();
+            }
+
+            return RedirectToAction("Index", "Home");
+        }
+
+        public ActionResult UpdateCar()
+        {
+
+            if (Session["aid"].Equals(1))
+            {
+                return View();
+            }
+
+            return RedirectToAction("Index", "Home");
+        }
+        public ActionResult ViewBooking()
+        {
+
+            if (Session["aid"].Equals(1))
+            {
+                return View();
+            }
+
+            return RedirectToAction("Index", "Home");
+        }
+
+        public ActionResult ViewKeyCustomers()
+        {
+
+            if (Session["aid"].Equals(1))
+            {
+                return View();
+            }
+
+            return RedirectToAction("Index", "Home");
+        }
+        public ActionResult ViewMonthly()
+        {
+
+            if (Session["aid"].Equals(1))
+            {
+                return View();
+            }
+
+            return RedirectToAction("Index", "Home");
+        }
+
+        public ActionResult ViewSuggestion() {
+            var msg = db.messages.Select(x => x);
+            List<message> ff = msg.ToList();
+
+            return View(ff);
+        }
+
+        public JsonResult saveOffer() {
+            string msg = Request["u"];
+            adal.saveOffer(msg);
+
+            return Json(true,JsonRequestBehavior.AllowGet);
+        }
+
+        public JsonResult getBookings() {
+            List<booking> b = adal.getBookings();
+            return Json(b, JsonRequestBehavior.AllowGet);
+        }
+
+        public JsonResult getCars() {
+            int cid = Int32.Parse(Request["u"]);
+            var car = adal.getCars(cid);
+            return Json(car, JsonRequestBehavior.AllowGet);
+        }
+
+        public JsonResult getUsers() {
+            int uid = Int32.Parse(Request["u"]);
+            var users = adal.getUsers(uid);
+            return Json(users, JsonRequestBehavior.AllowGet);
+        }
+
+        public JsonResult getAllUsers() {
+            List<user> users = adal.getAllUsers();
+            return Json(users, JsonRequestBehavior.AllowGet);
+            
+        }
+
+        public JsonResult SaveUpdate() {
+            int id = Int32.Parse(Request["id"]);
+            var car = adal.getCars(id);
+            if (Request["make"]!="") {
+                car.make = Request["make"];
+            }
+            if (Request["model"] != "")
+            {
+                car.model = Request["model"];
+            }
+            if (Request["year"] != "")
+            {
+                car.year = Request["year"];
+            }
+            if (Request["power"] != "")
+            {
+                car.power = Request["power"];
+            }
+            if (Request["price"] != "")
+            {
+                car.price = Request["price"];
+            }
+
+
+            adal.updateCar(car);
+            db.SaveChanges();
+            return Json(true, JsonRequestBehavior.AllowGet);
+        }
+    }
+
+}

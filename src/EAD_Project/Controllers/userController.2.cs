@@ -1,0 +1,168 @@
+using Ead_Project.Models;
+using System;
+using System.Collections.Generic;
+using System.Web;
+using System.Web.Mvc;
+
+namespace Ead_Project.Controllers
+{
+    public class userController : Controller
+    {      
+        IuserInterface udal;
+        public userController(IuserInterface obj)
+        {
+            udal = obj;        }
+        // GET: user
+        public ActionResult Index()
+        {
+            int id = (int)Session["uid"];
+            if (id > 0)
+            {
+                return View();
+            }
+            else {
+                return RedirectToAction("Index", "Home");
+            }
+             
+        }
+
+        public JsonResult GetAll() {
+            List<car> car = udal.getAllCar();
+
+            return Json(car, JsonRequestBehavior.AllowGet);
+        }
+
+        public ActionResult SearchCar()
+        {
+
+            int id = (int)Session["uid"];
+            if (id > 0)
+            {
+                return View();
+            }
+            else
+            {
+                return RedirectToAction("Index", "Home");
+            }
+        }
+
+        public JsonResult DeleteCar()
+
+        {
+            int cid = int.Parse(Request["cid"]);
+            udal.deleteCar(cid);
+            return Json(true, JsonRequestBehavior.AllowGet);
+    }
+
+        public ActionResult SearchACar()
+        {
+            string make = Request["model"];
+            List<car> cars = udal.getCar(make);
+
+            return Json(cars, JsonRequestBehavior.AllowGet);
+        }
+
+        public ActionResult GetACar()
+        {
+            int cid = int.Parse(Request["cid"]);
+            var car = udal.getACar(cid);
+
+            return Json(car, JsonRequestBehavior.AllowGet);
+        }
+
+        public JsonResult getModel()
+        {
+            int uid = Int32.Parse(Request["u"]);
+            List<model> name = udal.getModel(uid);
+            return Json(name, JsonRequestBehavior.AllowGet);
+        }
+
+
+        public JsonResult getBookings()
+        {
+            int uid = (int)Session["uid"];
+            List<car> cars = udal.getBookings(uid);  
+            return Json(cars, JsonRequestBehavior.AllowGet);
+        }
+
+        public JsonResult CancelBookCar() {
+            int uid = (int)Session["uid"];
+            int cid = int.Parse(Request["cid"]);
+            udal.CancelBooking(uid, cid);
+
+            return Json(true, JsonRequestBehavior.AllowGet);
+        }
+      
+        public JsonResult BookCar()
+        {
+            int cid = int.Parse(Request["cid"]);
+            int uid = (int)Session["uid"];
+            bool flag =  udal.saveBooking(cid, uid);
+
+            return Json(flag,JsonRequestBehavior.AllowGet);
+        }
+
+        public ActionResult BookingDetails()
+        {
+            int id = (int)Session["uid"];
+            if (id > 0)
+            {
+                return View();
+            }
+            else
+            {
+                return RedirectToAction("Index", "Home");
+            }
+        }
+
+        public ActionResult Contact()
+        {
+            int id = (int)Session["uid"];
+            if (id > 0)
+            {
+                return View();
+            }
+            else
+            {
+                return RedirectToAction("Index", "Home");
+            }
+        }
+
+        public ActionResult specialOffer()
+        {
+            int id = (int)Session["uid"];
+            if (id > 0)
+            {
+                return View();
+            }
+            else
+            {
+                return RedirectToAction("Index", "Home");
+            }
+        }
+        public ActionResult CancelBooking()
+        {
+            int id = (int)Session["uid"];
+            if (id > 0)
+            {
+                return View();
+            }
+            else
+            {
+                return RedirectToAction("Index", "Home");
+            }
+        }
+
+        public JsonResult SendMsg() {
+            int id = (int)Session["uid"];
+            string message = Request["u"];
+            udal.saveMsg(id, message);
+            return Json(true, JsonRequestBehavior.AllowGet);
+        }
+
+        public JsonResult GetOffer() {
+           specialOffer s = udal.getOffer();
+            return Json(s, JsonRequestBehavior.AllowGet);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace EAD_Project.Models
+{
+    public interface IinterfaceProducts
+    {
+        void addProduct(product p);
+    }
+}

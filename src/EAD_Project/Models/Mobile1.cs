@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+
+namespace EAD_Project.Models
+{
+    /// <summary>
+    /// Each call opens and disposes its own context, so returned entities are detached and lazy
+    /// navigation access after return will fail.
+    /// </summary>
+    public class Mobile1:IMobile
+    {
+        public void save(Mobile m)
+        {
+            using (var db = new Database1Entities2())
+            {
+                db.Mobiles.Add(m);
+                db.SaveChanges();
+
+            }
+
+        }
+        public System.Collections.Generic.List<Mobile> newProduct()
+        {
+            using(var db=new Database1Entities2())
+            {
+                // Matches Status exactly against lowercase "new"; other casing or padding is
+                // excluded. Materialized before the context is disposed.
+                List<Mobile>lis = (db.Mobiles.Where(x=>x.Status=="new")).ToList<Mobile>();
+                return lis;
+            }
+        }
+    }
+}
