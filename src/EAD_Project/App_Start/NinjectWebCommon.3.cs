@@ -7,8 +7,6 @@ using Ninject;
 using Ninject.Web.Common;
 using EAD_project.Models;
 
-[assembly: WebActivatorEx.PreApplicationStartMethod(typeof(EAD_project.App_Start.NinjectWebCommon), "Start")]
-[assembly: WebActivatorEx.ApplicationShutdownMethodAttribute(typeof(EAD_project.App_Start.NinjectWebCommon), "Stop")]
 
 namespace EAD_project.App_Start
 {

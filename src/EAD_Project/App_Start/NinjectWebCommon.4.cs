@@ -7,8 +7,6 @@ using Ninject;
 using Ninject.Web.Common;
 using Ead_project.Models;
 
-[assembly: WebActivatorEx.PreApplicationStartMethod(typeof(Ead_project.App_Start.NinjectWebCommon), "Start")]
-[assembly: WebActivatorEx.ApplicationShutdownMethodAttribute(typeof(Ead_project.App_Start.NinjectWebCommon), "Stop")]
 
 namespace Ead_project.App_Start
 {

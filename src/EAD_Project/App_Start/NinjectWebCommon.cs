@@ -5,6 +5,12 @@ using Microsoft.Web.Infrastructure.DynamicModuleHelper;
 
 using Ninject;
 using Ninject.Web.Common;
+using EAD_project.Models;
+using Ead_project.Models;
+using Ead_Project.Models;
+
+[assembly: WebActivatorEx.PreApplicationStartMethod(typeof(EAD_Project.App_Start.NinjectWebCommon), "Start")]
+[assembly: WebActivatorEx.ApplicationShutdownMethodAttribute(typeof(EAD_Project.App_Start.NinjectWebCommon), "Stop")]
 
 namespace EAD_Project.App_Start
 {
@@ -62,6 +68,15 @@ namespace EAD_Project.App_Start
         {
             kernel.Bind<IMobile>().To<Mobile1>();
             kernel.Bind<IUser>().To<User>();
+            kernel.Bind<IStudentRepository>().To<StudentRepository>();
+            kernel.Bind<ITeacherRepository>().To<TeacherRepository>();
+            kernel.Bind<IUserRepository>().To<UserRepository>();
+            kernel.Bind<IuserInterface>().To<userDAL>();
+            kernel.Bind<IadminInterface>().To<adminDAL>();
+            kernel.Bind<IHome>().To<HomeImplementer>();
+            kernel.Bind<IManager>().To<ManagerImplementer>();
+            kernel.Bind<Icustomer>().To<customerImplementer>();
+            kernel.Bind<IuserRes>().To<userRes>();
         }        
     }
 }

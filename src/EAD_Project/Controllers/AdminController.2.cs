@@ -3,11 +3,12 @@ using System.Linq;
 using System.Web.Mvc;
 using EAD_project.Models;
 using System.Data;
+using System.Data.Entity;
 using System.Collections.Generic;
 
-namespace EAD_project.Controllers
+namespace EAD_Project.Controllers
 {
-    public class AdminController : Controller
+    public partial class AdminController : Controller
     {
 
         CMSDataBaseEntities4 ctx = new CMSDataBaseEntities4();

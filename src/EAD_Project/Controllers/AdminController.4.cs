@@ -6,16 +6,12 @@ using System.IO;
 using System.Web;
 using System.Web.Mvc;
 
-namespace Ead_Project.Controllers
+namespace EAD_Project.Controllers
 {
-    public class AdminController : Controller
+    public partial class AdminController : Controller
     {
         private IUserRepository repo;
 
-        public AdminController(IUserRepository u)
-        {
-            this.repo = u;
-        }
         public ActionResult AMovies()
         {
             List<MoviePartial> res = new List<MoviePartial>();
@@ -69,11 +65,6 @@ namespace Ead_Project.Controllers
             Session.Clear();
 
             return RedirectToAction("Login", "Account");
-        }
-        // GET: Admin
-        public ActionResult Index()
-        {
-            return View();
         }
         // GET: Admin
         public ActionResult AddMovie()

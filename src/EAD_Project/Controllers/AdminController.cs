@@ -10,14 +10,16 @@ namespace EAD_Project.Controllers
     using System.Web.Mvc;
     using System.IO;
     
-    public class AdminController : Controller
+    public partial class AdminController : Controller
     {
         private Database1Entities2 dx = new Database1Entities2();
 
         public IMobile mobile;
-        public AdminController(IMobile mobile)
+        public AdminController(IMobile mobile, Ead_Project.Models.IUserRepository u, Ead_Project.Models.IadminInterface obj)
         {
             this.mobile = mobile;
+            this.repo = u;
+            adal = obj;
         }
         public ActionResult AddMobile()
         {

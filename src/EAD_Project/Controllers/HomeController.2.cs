@@ -2,9 +2,9 @@ using System;
 using System.Web;
 using System.Web.Mvc;
 
-namespace Ead_Project.Controllers
+namespace EAD_Project.Controllers
 {
-    public class HomeController : Controller
+    public partial class HomeController : Controller
     {
 
         public ActionResult AdminSide()
@@ -16,10 +16,6 @@ namespace Ead_Project.Controllers
             return View();
         }
         public ActionResult Movies()
-        {
-            return View();
-        }
-        public ActionResult Index()
         {
             return View();
         }

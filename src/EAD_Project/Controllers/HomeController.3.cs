@@ -5,14 +5,10 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 
-namespace Ead_project.Controllers
+namespace EAD_Project.Controllers
 {
-    public class HomeController : Controller
+    public partial class HomeController : Controller
     {
-        public ActionResult Index()
-        {
-            return View();
-        }
         public ViewResult Login()
         {
             var entities = new Database1Entities4();

@@ -4,11 +4,7 @@ using System.Web.Mvc;
 
 namespace EAD_Project.Controllers
 {
-    public class HomeController : Controller
+    public partial class HomeController : Controller
     {
-        public ActionResult Index()
-        {
-            return View();
-        }
     }
 }

@@ -3,15 +3,11 @@ using System.Web;
 using System.Web.Mvc;
 using Ead_project.Models;
 
-namespace Ead_project.Controllers
+namespace EAD_Project.Controllers
 {
-    public class UserController : Controller
+    public partial class UserController : Controller
     {
         IuserRes res;
-        public UserController(IuserRes u)
-        {
-            res = u;
-        }
 
         public ViewResult Intrests()
         { 

@@ -8,7 +8,7 @@ using System.Web.Mvc;
 
 namespace EAD_Project.Controllers
 {
-    public class UserController : Controller
+    public partial class UserController : Controller
     {
         IUser u;
         // GET: User
@@ -39,9 +39,11 @@ namespace EAD_Project.Controllers
             }
             return View(m);
         }
-        public UserController(IUser u)
+        public UserController(IUser u, Ead_project.Models.IuserRes res, Ead_Project.Models.IuserInterface obj)
         {
             this.u = u;
+            this.res = res;
+            udal = obj;
         }
 
         public JsonResult check(string u)

@@ -5,16 +5,12 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 
-namespace Ead_Project.Controllers
+namespace EAD_Project.Controllers
 {
-    public class adminController : Controller
+    public partial class AdminController : Controller
     {
         IadminInterface adal;
         Database1Entities db = new  Database1Entities();
-        public adminController(IadminInterface obj)
-        {
-            adal = obj;
-        }
         // GET: admin
         public ActionResult Index()
         {

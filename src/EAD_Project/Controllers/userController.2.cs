@@ -4,27 +4,12 @@ using System.Collections.Generic;
 using System.Web;
 using System.Web.Mvc;
 
-namespace Ead_Project.Controllers
+namespace EAD_Project.Controllers
 {
-    public class userController : Controller
+    public partial class UserController : Controller
     {      
         IuserInterface udal;
-        public userController(IuserInterface obj)
-        {
-            udal = obj;        }
         // GET: user
-        public ActionResult Index()
-        {
-            int id = (int)Session["uid"];
-            if (id > 0)
-            {
-                return View();
-            }
-            else {
-                return RedirectToAction("Index", "Home");
-            }
-             
-        }
 
         public JsonResult GetAll() {
             List<car> car = udal.getAllCar();

@@ -12,9 +12,6 @@ namespace EAD_Project.Models
     
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            // Throws whenever EF tries to build the model from code, so the model must come from
-            // the named connection string's metadata.
-            throw new UnintentionalCodeFirstException();
         }
     
         /// <summary>

@@ -12,7 +12,6 @@ namespace Ead_Project.Models
 
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            throw new UnintentionalCodeFirstException();
         }
 
         public virtual DbSet<Movie1> Movie1 { get; set; }

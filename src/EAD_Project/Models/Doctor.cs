@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 
-namespace EAD_Project.Models
+namespace EAD_Project.Model
 {
     public partial class Doctor
     {
@@ -32,6 +32,11 @@ namespace EAD_Project.Models
         public string City { get; set; }
         public string Experince { get; set; }
         public string image { get; set; }
+        public string Education { get; set; }
+        public string Experience { get; set; }
+        public Nullable<System.DateTime> Created_at { get; set; }
+        public Nullable<System.DateTime> Last_update_at { get; set; }
+        public string Is_active { get; set; }
     
         /// <summary>
         /// Virtual, so Entity Framework can load the reviews lazily when first read.

@@ -30,7 +30,7 @@ namespace EAD_project.Models
 
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            throw new UnintentionalCodeFirstException();
+            modelBuilder.Entity<product>().HasKey(x => x.name);
         }
 
         public DbSet<cart> carts { get; set; }

@@ -1,7 +1,7 @@
 using System;
 
 
-namespace EAD_Project.Models
+namespace EAD_Project.Model
 {
     public partial class Review
     {
@@ -12,8 +12,10 @@ namespace EAD_Project.Models
         /// Nullable, so a review may exist with no doctor or user linked.
         /// </summary>
         public Nullable<int> Doctor_id { get; set; }
+        public string Coment { get; set; }
+        public Nullable<System.DateTime> Created_at { get; set; }
+        public string Is_active { get; set; }
     
         public virtual Doctor Doctor { get; set; }
-        public virtual User User { get; set; }
     }
 }

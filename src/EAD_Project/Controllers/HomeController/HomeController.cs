@@ -3,9 +3,9 @@ using System;
 using System.Web;
 using System.Web.Mvc;
 
-namespace Ead_Project.Controllers.HomeController
+namespace EAD_Project.Controllers
 {
-    public class HomeController : Controller
+    public partial class HomeController : Controller
     {
         IuserInterface udal = new userDAL();
         public ActionResult Index()
@@ -72,10 +72,6 @@ namespace Ead_Project.Controllers.HomeController
             }
            
             return RedirectToAction("Index");
-        }
-
-        public ActionResult Login() {
-            return View();
         }
 
         public ActionResult SignUp() {
