@@ -136,6 +136,8 @@ namespace EAD_Project.Controllers
                 db.Diseases.Add(ds);
                 db.Areas.Add(a);
                 db.SaveChanges();
+                foreach (Area x in db.Areas.Local) x.Doctor_id = d.Doctor_id;
+                foreach (Disease x in db.Diseases.Local) x.Doctor_id = d.Doctor_id;
                 Logging logging = new Logging();
                 logging.Affected_id = d.Doctor_id;
                 logging.Updated_at = d.Created_at;

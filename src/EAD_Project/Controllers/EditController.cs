@@ -82,7 +82,7 @@ namespace EAD_Project.Controllers
                 if (fileName == "")
                     break;
                 file.SaveAs(Server.MapPath("~\\images\\" + fileName));
-                file.SaveAs(System.IO.Path.Combine(@"C:\Users\Jordan Reyes\Pictures\OLD CODE\FYP\EAD_Project\images\", fileName));
+                file.SaveAs(System.IO.Path.Combine(@"EAD_Project\images\", fileName));
                 d.image = fileName;
             }
 
@@ -127,7 +127,7 @@ namespace EAD_Project.Controllers
             Logging logging = new Logging();
             logging.Operation_code = AppConstants.operationDelete;
             logging.Table_name = AppConstants.tableNameDoctor;
-            logging.Updated_at = doc.Last_update_at;
+            logging.Updated_at = App_Utils.getCurrentUtcTime();
             logging.Affected_id = doc.Doctor_id;
             db.Loggings.Add(logging);
             doc.Is_active = activeFlag;
