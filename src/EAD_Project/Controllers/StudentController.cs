@@ -55,8 +55,9 @@ namespace EAD_Project.Controllers
 
             MyClassEntities db = new MyClassEntities();
             string cId = Request["classID"];
+            string sId = Request["stuName"];
 
-            Models.StuClass st = db.StuClasses.First(x => x.ClassID == cId);
+            Models.StuClass st = db.StuClasses.First(x => x.ClassID == cId && x.StuID == sId);
             db.StuClasses.Remove(st);
             db.SaveChanges();
 
