@@ -23,14 +23,14 @@ namespace EAD_Project.Controllers
         }
         public ActionResult AddMobile()
         {
-            string s = Session["name"].ToString();
+            string s = Session["name"] + "";
             if (s.Equals("Admin"))
             {
                 return View();
             }
             else
             {
-                return Redirect("~/Home/Login");
+                return Redirect("~/User/newLogin");
             }
 
 
@@ -40,8 +40,8 @@ namespace EAD_Project.Controllers
             if (file != null && file.ContentLength > 0)
             {
                 var fileName = Path.GetFileName(file.FileName);
-                var path = Path.Combine(Server.MapPath("~/Images/"), fileName);
-                m.Path = "../Images/" + fileName.ToString();
+                var path = Path.Combine(Server.MapPath("~/images/"), fileName);
+                m.Path = "../images/" + fileName.ToString();
                 file.SaveAs(path);
 
 
@@ -53,14 +53,14 @@ namespace EAD_Project.Controllers
         }
         public ActionResult deleteMobile()
         {
-            string s = Session["name"].ToString();
+            string s = Session["name"] + "";
             if (s.Equals("Admin"))
             {
                 return View();
             }
             else
             {
-                return Redirect("~/Home/Login");
+                return Redirect("~/User/newLogin");
             }
 
         }
@@ -99,14 +99,14 @@ namespace EAD_Project.Controllers
         }
         public ActionResult up()
         {
-            string s = Session["name"].ToString();
+            string s = Session["name"] + "";
             if (s.Equals("Admin"))
             {
                 return View();
             }
             else
             {
-                return Redirect("~/Home/Login");
+                return Redirect("~/User/newLogin");
             }
         }
         public ActionResult Update(HttpPostedFileBase file, Mobile p)
@@ -114,8 +114,8 @@ namespace EAD_Project.Controllers
             if (file != null && file.ContentLength > 0)
             {
                 var fileName = Path.GetFileName(file.FileName);
-                var path = Path.Combine(Server.MapPath("~/Images/"), fileName);
-                p.Path = "../Images/" + fileName.ToString();
+                var path = Path.Combine(Server.MapPath("~/images/"), fileName);
+                p.Path = "../images/" + fileName.ToString();
                 file.SaveAs(path);
 
 
@@ -137,7 +137,7 @@ namespace EAD_Project.Controllers
         }
         public ActionResult Index1()
         {
-            string s = Session["name"].ToString();
+            string s = Session["name"] + "";
             if (s.Equals("Admin"))
             {
                 Session["name"] = " ";

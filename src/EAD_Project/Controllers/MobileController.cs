@@ -131,8 +131,8 @@ namespace EAD_Project.Controllers
             if (file != null && file.ContentLength > 0)
             {
                 var fileName = Path.GetFileName(file.FileName);
-                var path = Path.Combine(Server.MapPath("~/Images/"), fileName);
-                m.Path = "../Images/" + fileName.ToString();
+                var path = Path.Combine(Server.MapPath("~/images/"), fileName);
+                m.Path = "../images/" + fileName.ToString();
                 file.SaveAs(path);
 
 

@@ -16,6 +16,7 @@ namespace EAD_Project.Controllers
         {
             Database1Entities2 d = new Database1Entities2();
             List<Mobile> m = d.Mobiles.ToList();
+            if (m.Count > 0)
             do
             {
                 m.Add(m.First());
@@ -87,7 +88,7 @@ namespace EAD_Project.Controllers
                 ViewBag.p = "Login |";
                 return Redirect("~/User/index");
             }
-            return Redirect("~/User/Login");
+            return Redirect("~/User/newLogin");
         }
         public JsonResult checkSession()
         {
@@ -114,11 +115,11 @@ namespace EAD_Project.Controllers
                 d.SaveChanges();
                 return Redirect("~/Home/Index");
             }
-            return Redirect("~/Home/forgotPassword");
+            return Redirect("~/User/newLogin");
         }
         public ActionResult contactUs()
         {
-            string a = Session["username"].ToString();
+            string a = Session["username"] + "";
             if (a.Equals("ppp"))
                 ViewBag.p = "Log-in |";
             else
@@ -134,7 +135,7 @@ namespace EAD_Project.Controllers
         }
         public ActionResult aboutUs()
         {
-            string a = Session["username"].ToString();
+            string a = Session["username"] + "";
             if (a.Equals("ppp"))
                 ViewBag.p = "Log-in |";
             else
@@ -143,7 +144,7 @@ namespace EAD_Project.Controllers
         }
         public ActionResult Signup()
         {
-            string a = Session["username"].ToString();
+            string a = Session["username"] + "";
             if (a.Equals("ppp"))
                 ViewBag.p = "Log-in |";
             else
