@@ -152,7 +152,7 @@ namespace Host
 
         public override string MapPath(string virtualPath)
         {
-            string rel = (virtualPath ?? "").TrimStart('/').Replace('/', System.IO.Path.DirectorySeparatorChar);
+            string rel = (virtualPath ?? "").TrimStart('/', '\\').Replace('/', System.IO.Path.DirectorySeparatorChar);
             return System.IO.Path.Combine(HttpRuntime.AppDomainAppPath, rel);
         }
 
