@@ -59,9 +59,9 @@ namespace EAD_project.Controllers
         public JsonResult addCart()
         {
             cart obj = new cart();
-            obj.uName = ViewBag.n;
-            obj.product = ViewBag.pn;
-            obj.price = Int32.Parse(ViewBag.p);
+            obj.uName = Request["n"];
+            obj.product = Request["pn"];
+            obj.price = Int32.Parse(Request["p"]);
             obj.quantity = 1;
             c.addCart(obj);
             return Json(obj.product, JsonRequestBehavior.AllowGet);
