@@ -95,8 +95,8 @@ namespace EAD_Project.Tests
             var name = NewName();
             SignUp(c, name);
             SignUp(c, "admin");
-            Assert.Equal("/admin", LogIn(app.Client(), "admin", "pw").Location);
-            Assert.Equal("/user", LogIn(app.Client(), name, "pw").Location);
+            Assert.Equal("/Admin", LogIn(app.Client(), "admin", "pw").Location);
+            Assert.Equal("/User", LogIn(app.Client(), name, "pw").Location);
             Assert.Equal("/", LogIn(app.Client(), name, "wrong").Location);
             Assert.Equal("/", LogIn(app.Client(), "", "").Location);
         }

@@ -111,8 +111,8 @@ namespace EAD_Project.Tests
         public void SchoolAdminActionsWithoutSession()
         {
             var c = app.Client();
-            Assert.Equal("/Home/LogIn", app.Get(c, "/Admin/AdminHomePage").Location);
-            Assert.Contains("name=\"password\"", app.Get(c, "/Home/LogIn").Body);
+            Assert.Equal("/Home/Login", app.Get(c, "/Admin/AdminHomePage").Location);
+            Assert.Contains("name=\"password\"", app.Get(c, "/Home/Login").Body);
             Sql("CMSDataBaseEntities4", "insert into Users (userId, password) values ('adm1', 'old');"
                 + "insert into teachers (teacher_id, dateOfBirth, teacher_joining_date, teacher_salary, teacher_contact) values (7, '1980-01-01 00:00:00', '2010-01-01 00:00:00', 1, 2);"
                 + "insert into students (student_id, dateOfBirth, phone, fee) values ('st1', '2000-01-01 00:00:00', 1, 2);");

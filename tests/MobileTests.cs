@@ -32,7 +32,7 @@ namespace EAD_Project.Tests
         private HttpClient LoggedIn(string name, string pwd)
         {
             var client = app.Client();
-            Assert.Equal("/User/index", app.Post(client, "/User/login", "Name", name, "Password", pwd).Location);
+            Assert.Equal("/User/Index", app.Post(client, "/User/login", "Name", name, "Password", pwd).Location);
             return client;
         }
 

@@ -33,7 +33,7 @@ namespace EAD_Project.Controllers
                 ViewBag.feedback1 = total_feedback;
                 return View();
             }
-            return RedirectToAction("LogIn", "Home");
+            return RedirectToAction("Login", "Home");
         }
 
 
@@ -43,7 +43,7 @@ namespace EAD_Project.Controllers
             {
                 return View();
             }
-            return RedirectToAction("LogIn", "Home");
+            return RedirectToAction("Login", "Home");
         }
 
         public ActionResult AdminChangePasswordNow(String id, String oldPassword, String newPassword, String conPassword)
@@ -89,7 +89,7 @@ namespace EAD_Project.Controllers
 
                 return View(user);
             }
-            return RedirectToAction("LogIn", "Home");
+            return RedirectToAction("Login", "Home");
         }
 
         public  ActionResult AdminUpdateProfileNow(string id,string adminName,string adminAddress,string branch, string phone)
@@ -110,7 +110,7 @@ namespace EAD_Project.Controllers
             {
                 return View();
             }
-            return RedirectToAction("LogIn", "Home");
+            return RedirectToAction("Login", "Home");
         }
 
 
@@ -140,7 +140,7 @@ namespace EAD_Project.Controllers
                 List<teacher> teacher = ctx.teachers.ToList();
                 return View(teacher);
             }
-            return RedirectToAction("LogIn", "Home");
+            return RedirectToAction("Login", "Home");
         }
 
         public ActionResult AdminDeleteTeacherNow(int id)
@@ -158,7 +158,7 @@ namespace EAD_Project.Controllers
             {
                 return View();
             }
-            return RedirectToAction("LogIn", "Home");
+            return RedirectToAction("Login", "Home");
         }
 
 
@@ -201,7 +201,7 @@ namespace EAD_Project.Controllers
                 List<student> student = ctx.students.ToList();
                 return View(student);
             }
-            return RedirectToAction("LogIn", "Home");
+            return RedirectToAction("Login", "Home");
         }
 
         public ActionResult AdminDeleteStudentNow(string id)
@@ -219,7 +219,7 @@ namespace EAD_Project.Controllers
                 List<student> student = ctx.students.ToList();
                 return View(student);
             }
-            return RedirectToAction("LogIn", "Home");
+            return RedirectToAction("Login", "Home");
         }
 
         public ActionResult AdminViewAllTeachers()
@@ -229,7 +229,7 @@ namespace EAD_Project.Controllers
                 List<teacher> teacher = ctx.teachers.ToList();
                 return View(teacher);
             }
-            return RedirectToAction("LogIn", "Home");
+            return RedirectToAction("Login", "Home");
         }
 
         public ActionResult AdminViewFeedBack()
@@ -240,7 +240,7 @@ namespace EAD_Project.Controllers
                 ViewBag.message = message.messageContent;
                 return View(message);
             }
-            return RedirectToAction("LogIn", "Home");
+            return RedirectToAction("Login", "Home");
         }
 
         public ActionResult AdminViewAllStudentResults()
@@ -253,7 +253,7 @@ namespace EAD_Project.Controllers
                 ViewBag.results = results;
                 return View();
             }
-            return RedirectToAction("LogIn", "Home");
+            return RedirectToAction("Login", "Home");
         }
 
         public ActionResult AdminAddSubject()
@@ -262,7 +262,7 @@ namespace EAD_Project.Controllers
             {
                 return View();
             }
-            return RedirectToAction("LogIn", "Home");
+            return RedirectToAction("Login", "Home");
         }
 
         public ActionResult AdminMessage()
@@ -276,7 +276,7 @@ namespace EAD_Project.Controllers
                 ViewBag.Users = user;
                 return View();
             }
-            return RedirectToAction("LogIn", "Home");
+            return RedirectToAction("Login", "Home");
         }
 
 
@@ -286,7 +286,7 @@ namespace EAD_Project.Controllers
             {
                 return View();
             }
-            return RedirectToAction("LogIn", "Home");
+            return RedirectToAction("Login", "Home");
         }
 
 

@@ -86,7 +86,7 @@ namespace EAD_Project.Controllers
             {
                 Session["username"] = lg.Name;
                 ViewBag.p = "Login |";
-                return Redirect("~/User/index");
+                return Redirect("~/User/Index");
             }
             return Redirect("~/User/newLogin");
         }

@@ -43,12 +43,12 @@ namespace EAD_Project.Controllers
 
                 {
                     Session["aid"] = 1;
-                    return RedirectToAction("Index", "admin");
+                    return RedirectToAction("Index", "Admin");
                 }
                 else if (flag >= 1)
                 {                  
                     Session["uid"] = udal.getUser(userName,userPass);
-                    return RedirectToAction("Index", "user");
+                    return RedirectToAction("Index", "User");
                 }
                 else
                 {
