@@ -58,11 +58,11 @@ namespace EAD_Project.Tests
             app.Post(c, "/Account/CheckFieldsSignUp", "Name", "N", "UserName", "signin1", "Email", "e@x", "Password", "pw");
             Assert.Contains("action=\"/Account/CheckFieldsSignIn\"", app.Get(c, "/Account/Login").Body);
             Assert.Equal("\"-1\"", app.Post(c, "/Account/CheckFieldsSignIn", "UserName", "signin1", "Password", "pw").Body);
-            Assert.Equal("/", app.Get(c, "/Account/Login").Location);
+            Assert.Equal("/Home/Movies", app.Get(c, "/Account/Login").Location);
             Assert.Equal("/Account/Login", app.Get(c, "/Account/Logout").Location);
             Assert.Null(app.Get(c, "/Account/Login").Location);
             Assert.Equal("\"3\"", app.Post(c, "/Account/CheckFieldsSignIn", "UserName", "admin", "Password", "admin").Body);
-            Assert.Equal("/Admin", app.Get(c, "/Account/Login").Location);
+            Assert.Equal("/Admin/AMovies", app.Get(c, "/Account/Login").Location);
         }
 
         [Fact]
@@ -112,12 +112,12 @@ namespace EAD_Project.Tests
         public void AddUpdateAndDeleteAFilm()
         {
             var c = app.Client();
-            Assert.Equal("/Admin", SaveFilm(c, "AddMovie1", "Alien", "Horror", "Space", "alien.png").Location);
+            Assert.Equal("/Admin/AMovies", SaveFilm(c, "AddMovie1", "Alien", "Horror", "Space", "alien.png").Location);
             Assert.True(File.Exists(Path.Combine(app.AppDir, "Content", "Movies", "alien.png")));
             Assert.Contains("<td>Alien</td><td>/Content/Movies/alien.png</td><td>Space</td>", app.Get(c, "/Admin/AMovies").Body);
-            Assert.Equal("/Admin", SaveFilm(c, "UpdateMovie1", "Alien", "Action", "Ship", "alien2.png").Location);
+            Assert.Equal("/Admin/AMovies", SaveFilm(c, "UpdateMovie1", "Alien", "Action", "Ship", "alien2.png").Location);
             Assert.Contains("<td>Alien</td><td>/Content/Movies/alien2.png</td><td>Ship</td>", app.Get(c, "/Admin/AMovies").Body);
-            Assert.Equal("/Admin", app.Post(c, "/Admin/DeleteMovie1", "Name", "Alien").Location);
+            Assert.Equal("/Admin/AMovies", app.Post(c, "/Admin/DeleteMovie1", "Name", "Alien").Location);
             Assert.DoesNotContain("Alien", app.Get(c, "/Admin/AMovies").Body);
         }
 
@@ -126,8 +126,8 @@ namespace EAD_Project.Tests
         {
             var c = app.Client();
             var before = app.Get(c, "/Admin/AMovies").Body;
-            Assert.Equal("/Admin", SaveFilm(c, "UpdateMovie1", "Nowhere", "Horror", "x", "nowhere.png").Location);
-            Assert.Equal("/Admin", app.Post(c, "/Admin/DeleteMovie1", "Name", "Nowhere").Location);
+            Assert.Equal("/Admin/AMovies", SaveFilm(c, "UpdateMovie1", "Nowhere", "Horror", "x", "nowhere.png").Location);
+            Assert.Equal("/Admin/AMovies", app.Post(c, "/Admin/DeleteMovie1", "Name", "Nowhere").Location);
             Assert.Equal(before, app.Get(c, "/Admin/AMovies").Body);
         }
 

@@ -62,11 +62,11 @@ namespace Ead_Project.Controllers
             {
                 if(Session["UserName"].ToString()=="1")
                 {
-                    return RedirectToAction("Index", "Home");
+                    return RedirectToAction("Movies", "Home");
                 }
                 else if (Session["UserName"].ToString() == "2")
                 {
-                    return RedirectToAction("Index", "Admin");
+                    return RedirectToAction("AMovies", "Admin");
                 }
             }
             return View();

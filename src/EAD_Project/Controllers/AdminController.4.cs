@@ -114,7 +114,7 @@ namespace EAD_Project.Controllers
             }
             repo.AddMovie(movie);
             
-            return RedirectToAction("Index", "Admin");
+            return RedirectToAction("AMovies", "Admin");
         }
 
         // POST: Admin
@@ -127,7 +127,7 @@ namespace EAD_Project.Controllers
                 repo.DeleteMovie(movie);
             }
 
-            return RedirectToAction("Index");
+            return RedirectToAction("AMovies");
         }
         [HttpPost]
         public ActionResult UpdateMovie1(Movie1 movie)
@@ -150,7 +150,7 @@ namespace EAD_Project.Controllers
                 repo.UpdateMovie(movie);
             }
 
-            return RedirectToAction("Index");
+            return RedirectToAction("AMovies");
         }
     }
 }
