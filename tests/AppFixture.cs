@@ -91,6 +91,19 @@ namespace EAD_Project.Tests
             return new Reply(client.PostAsync(url, content).Result);
         }
 
+        /// <summary>Runs SQL on a database of the copy and answers what sqlite3 prints.</summary>
+        public string Sql(string db, string sql)
+        {
+            var info = new ProcessStartInfo("sqlite3", "\"" + Path.Combine(AppDir, "App_Data", db + ".db") + "\" \"" + sql + "\"")
+            { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var p = Process.Start(info))
+            {
+                string output = p.StandardOutput.ReadToEnd().Trim();
+                p.WaitForExit();
+                return output;
+            }
+        }
+
         public void Dispose()
         {
             try { server.Kill(); server.WaitForExit(10000); } catch (Exception) { }

@@ -96,7 +96,7 @@ namespace EAD_Project.Tests
             SignUp(c, name);
             SignUp(c, "admin");
             Assert.Equal("/Admin", LogIn(app.Client(), "admin", "pw").Location);
-            Assert.Equal("/User", LogIn(app.Client(), name, "pw").Location);
+            Assert.Equal("/User/SearchCar", LogIn(app.Client(), name, "pw").Location);
             Assert.Equal("/", LogIn(app.Client(), name, "wrong").Location);
             Assert.Equal("/", LogIn(app.Client(), "", "").Location);
         }
@@ -133,6 +133,19 @@ namespace EAD_Project.Tests
             Assert.Contains("\"carID\":" + cid, app.Get(admin, "/Admin/getBookings").Body);
             var uid = Regex.Match(app.Get(admin, "/Admin/getAllUsers").Body, "\"Id\":(\\d+),\"Name\":\"" + name).Groups[1].Value;
             Assert.Contains("\"bookings\":1", app.Get(admin, "/Admin/getUsers?u=" + uid).Body);
+        }
+
+        [Fact]
+        public void GetOfferGivesTheNewestOfferOrNone()
+        {
+            var c = app.Client();
+            app.Sql("Database1Entities", "delete from specialOffers");
+            var none = app.Get(c, "/User/GetOffer");
+            Assert.Equal(System.Net.HttpStatusCode.OK, none.Status);
+            Assert.Equal("", none.Body);
+            app.Get(c, "/Admin/saveOffer?u=first");
+            app.Get(c, "/Admin/saveOffer?u=second");
+            Assert.Contains("\"offer\":\"second\"", app.Get(c, "/User/GetOffer").Body);
         }
 
         [Fact]

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -14,18 +13,6 @@ namespace EAD_Project.Tests
         public MiscTests(AppFixture app)
         {
             this.app = app;
-        }
-
-        private string Sql(string db, string sql)
-        {
-            var info = new ProcessStartInfo("sqlite3", "\"" + Path.Combine(app.AppDir, "App_Data", db + ".db") + "\" \"" + sql + "\"")
-            { UseShellExecute = false, RedirectStandardOutput = true };
-            using (var p = Process.Start(info))
-            {
-                string output = p.StandardOutput.ReadToEnd().Trim();
-                p.WaitForExit();
-                return output;
-            }
         }
 
         private Reply AddProduct(HttpClient c, string name, string type)
@@ -46,7 +33,7 @@ namespace EAD_Project.Tests
             Assert.Contains("<td>mgr1</td><td>acme</td><td>50</td>", app.Get(c, "/Manager/view").Body);
             Assert.Contains("value=\"acme\"", app.Get(c, "/Manager/changeproduct?name=mgr1").Body);
             app.Post(c, "/Manager/update", "name", "mgr1", "brand", "zen", "price", "70", "quantity", "1");
-            Assert.Equal("zen|70|1", Sql("Database2Entities4", "select brand, price, quantity from products where name = 'mgr1'"));
+            Assert.Equal("zen|70|1", app.Sql("Database2Entities4", "select brand, price, quantity from products where name = 'mgr1'"));
             Assert.Contains("Remove mgr1?", app.Get(c, "/Manager/remove?name=mgr1").Body);
             app.Post(c, "/Manager/delete", "name", "mgr1");
             Assert.DoesNotContain("mgr1", app.Get(c, "/Manager/view").Body);
@@ -64,7 +51,7 @@ namespace EAD_Project.Tests
             Assert.Contains("name=\"n\" value=\"bob\"", detail);
             Assert.Contains("name=\"pn\"", detail);
             Assert.Equal("\"cus1\"", app.Get(c, "/Customer/addCart?n=bob&pn=cus1&p=50").Body);
-            Assert.Equal("bob|50|1", Sql("Database2Entities4", "select uName, price, quantity from carts where product = 'cus1'"));
+            Assert.Equal("bob|50|1", app.Sql("Database2Entities4", "select uName, price, quantity from carts where product = 'cus1'"));
         }
 
         [Fact]
@@ -104,7 +91,7 @@ namespace EAD_Project.Tests
             Assert.Contains("name=\"Username\" value=\"zed\"", form);
             Assert.Equal("true", app.Get(c, "/User/checking_user?UserName=zed").Body);
             app.Post(c, "/User/Save_intrest", "Username", "zed", "text1", "value1", "text2", "other", "text3", "value3");
-            Assert.Equal("1|0|1|0", Sql("Database1Entities4", "select Sports, Movies, Studies, CSharp from Interests where Username = 'zed'"));
+            Assert.Equal("1|0|1|0", app.Sql("Database1Entities4", "select Sports, Movies, Studies, CSharp from Interests where Username = 'zed'"));
         }
 
         [Fact]
@@ -113,7 +100,7 @@ namespace EAD_Project.Tests
             var c = app.Client();
             Assert.Equal("/Home/Login", app.Get(c, "/Admin/AdminHomePage").Location);
             Assert.Contains("name=\"password\"", app.Get(c, "/Home/Login").Body);
-            Sql("CMSDataBaseEntities4", "insert into Users (userId, password) values ('adm1', 'old');"
+            app.Sql("CMSDataBaseEntities4", "insert into Users (userId, password) values ('adm1', 'old');"
                 + "insert into teachers (teacher_id, dateOfBirth, teacher_joining_date, teacher_salary, teacher_contact) values (7, '1980-01-01 00:00:00', '2010-01-01 00:00:00', 1, 2);"
                 + "insert into students (student_id, dateOfBirth, phone, fee) values ('st1', '2000-01-01 00:00:00', 1, 2);");
             Assert.Equal("true", app.Get(c, "/Admin/CheckUserName?userId=adm1").Body);
@@ -121,23 +108,23 @@ namespace EAD_Project.Tests
             Assert.Equal("false", app.Get(c, "/Admin/AdminCheckReceiver?receiver=adm1").Body);
             Assert.Equal("true", app.Get(c, "/Admin/AdminCheckReceiver?receiver=none").Body);
             app.Post(c, "/Admin/AdminUpdateProfileNow", "id", "adm1", "adminName", "Bee", "adminAddress", "st", "branch", "north", "phone", "9");
-            Assert.Equal("Bee|st|9|north", Sql("CMSDataBaseEntities4", "select name, address, phone, branch from Users where userId = 'adm1'"));
+            Assert.Equal("Bee|st|9|north", app.Sql("CMSDataBaseEntities4", "select name, address, phone, branch from Users where userId = 'adm1'"));
             Assert.Equal("/Admin/AdminDeleteTeacher", app.Get(c, "/Admin/AdminDeleteTeacherNow?id=7").Location);
             Assert.Equal("/Admin/AdminDeleteStudent", app.Get(c, "/Admin/AdminDeleteStudentNow?id=st1").Location);
-            Assert.Equal("0|0", Sql("CMSDataBaseEntities4", "select (select count(*) from teachers where teacher_id = 7), (select count(*) from students where student_id = 'st1')"));
+            Assert.Equal("0|0", app.Sql("CMSDataBaseEntities4", "select (select count(*) from teachers where teacher_id = 7), (select count(*) from students where student_id = 'st1')"));
         }
 
         [Fact]
         public void AdminChangePasswordNeedsRightOldAndMatchingNew()
         {
             var c = app.Client();
-            Sql("CMSDataBaseEntities4", "insert into Users (userId, password) values ('adm2', 'old')");
+            app.Sql("CMSDataBaseEntities4", "insert into Users (userId, password) values ('adm2', 'old')");
             string url = "/Admin/AdminChangePasswordNow?id=adm2&oldPassword=";
             Assert.Equal("/Admin/AdminChangePassword", app.Get(c, url + "bad&newPassword=n&conPassword=n").Location);
             Assert.Equal("/Admin/AdminChangePassword", app.Get(c, url + "old&newPassword=n&conPassword=m").Location);
-            Assert.Equal("old", Sql("CMSDataBaseEntities4", "select password from Users where userId = 'adm2'"));
+            Assert.Equal("old", app.Sql("CMSDataBaseEntities4", "select password from Users where userId = 'adm2'"));
             Assert.Equal("/Admin/AdminHomePage", app.Get(c, url + "old&newPassword=n&conPassword=n").Location);
-            Assert.Equal("n", Sql("CMSDataBaseEntities4", "select password from Users where userId = 'adm2'"));
+            Assert.Equal("n", app.Sql("CMSDataBaseEntities4", "select password from Users where userId = 'adm2'"));
         }
     }
 }

@@ -139,7 +139,7 @@ namespace Ead_Project.Models
             db.SaveChanges();
         }
         public specialOffer getOffer() {
-           var s = db.specialOffers.First(x => x.Id == 1);
+           var s = db.specialOffers.OrderByDescending(x => x.Id).FirstOrDefault();
             return s;
         }
 

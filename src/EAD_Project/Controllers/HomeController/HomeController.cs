@@ -48,7 +48,7 @@ namespace EAD_Project.Controllers
                 else if (flag >= 1)
                 {                  
                     Session["uid"] = udal.getUser(userName,userPass);
-                    return RedirectToAction("Index", "User");
+                    return RedirectToAction("SearchCar", "User");
                 }
                 else
                 {
