@@ -128,6 +128,8 @@ namespace EAD_Project.Tests
         public void SyncNeededOnlyBeforeTheLastLog()
         {
             var c = app.Client();
+            app.Sql("Database_projectEntities13", "delete from Loggings");
+            Assert.Contains("\"respCode\":\"01\"", app.Get(c, "/api/Sync/GetDateTime?time=2000-01-01").Body);
             Add(c, "Synco", "Kohat", "Feet", "");
             Assert.Contains("\"respCode\":\"00\"", app.Get(c, "/api/Sync/GetDateTime?time=2000-01-01").Body);
             Assert.Contains("\"respCode\":\"01\"", app.Get(c, "/api/Sync/GetDateTime?time=2100-01-01").Body);

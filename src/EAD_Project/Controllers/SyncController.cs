@@ -16,7 +16,7 @@ namespace EAD_Project.Controllers
         public ApiResponse GetDateTime(DateTime time)
         {
             ApiResponse response = new ApiResponse();
-            DateTime updatedTime = (DateTime) db.Loggings.Max(x => x.Updated_at);
+            DateTime updatedTime = db.Loggings.Max(x => x.Updated_at) ?? DateTime.MinValue;
             int compareRes=DateTime.Compare(time,updatedTime);
             if(compareRes<0)
             { 
