@@ -79,10 +79,13 @@ namespace EAD_Project.Tests
             Assert.Equal("false", app.Get(c, "/User/checkSession").Body);
             Assert.Contains("name=\"Password\"", app.Get(c, "/User/newLogin").Body);
             Assert.Equal("/User/newLogin", app.Post(c, "/User/login", "Name", "kim", "Password", "bad").Location);
+            Assert.Equal("false", app.Get(c, "/User/checkSession").Body);
             Assert.Equal("/Admin/AddMobile", app.Post(c, "/User/login", "Name", "admin", "Password", "admin").Location);
             c = LoggedIn("kim", "k1");
             Assert.Equal("true", app.Get(c, "/User/checkSession").Body);
             Assert.Contains("<h1>Log out</h1>", app.Get(c, "/User/logOut").Body);
+            app.Get(c, "/User/newLogin");
+            Assert.Equal("false", app.Get(c, "/User/checkSession").Body);
         }
 
         [Fact]

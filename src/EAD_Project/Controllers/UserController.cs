@@ -93,7 +93,7 @@ namespace EAD_Project.Controllers
         public JsonResult checkSession()
         {
             string a = Session["username"] != null ? Session["username"].ToString() : null;
-            if (a != null)
+            if (a != null && a != "ppp")
                 return Json(true, JsonRequestBehavior.AllowGet);
             else
                 return Json(false, JsonRequestBehavior.AllowGet);
