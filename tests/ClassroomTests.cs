@@ -81,10 +81,14 @@ namespace EAD_Project.Tests
         {
             var c = app.Client();
             Teacher(c, "st1", "sc1");
+            foreach (var s in new[] { "stu1", "stu2" }) app.Post(c, "/Student/StudentSave", "StuID", s, "Name", s);
             Assert.Contains("Student home: stu1", app.Get(c, "/Student/StudentHome?stuId=stu1").Body);
             Assert.Contains("name=\"stuName\" value=\"stu1\"", app.Get(c, "/Student/StudentProfile?id=stu1").Body);
             Assert.Equal("true", app.Get(c, "/Student/addClass?stuId=stu1&classId=sc1").Body);
             Assert.Equal("true", app.Get(c, "/Student/addClass?stuId=stu2&classId=sc1").Body);
+            Assert.Equal("false", app.Get(c, "/Student/addClass?stuId=stu1&classId=nosuch").Body);
+            Assert.Equal("false", app.Get(c, "/Student/addClass?stuId=nobody&classId=sc1").Body);
+            Assert.Equal("0", app.Sql("MyClassEntities", "select count(*) from StuClasses where ClassID = 'nosuch' or StuID = 'nobody'"));
             Assert.Equal("/Student/StudentProfile/?id=stu2", app.Get(c, "/Student/leaveClass?classID=sc1&stuName=stu2").Location);
             Assert.Equal(HttpStatusCode.InternalServerError, app.Get(c, "/Student/leaveClass?classID=sc1&stuName=stu2").Status);
             Assert.Equal(HttpStatusCode.Found, app.Get(c, "/Student/leaveClass?classID=sc1&stuName=stu1").Status);
@@ -101,7 +105,8 @@ namespace EAD_Project.Tests
             form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("x")), "file", "del.txt");
             app.Post(c, "/Teacher/UpLoadLec", form);
             app.Get(c, "/Teacher/Announcement?t_Id=del1&c_id=dc1&an=bye");
-            app.Get(c, "/Student/addClass?stuId=dstu&classId=dc1");
+            app.Post(c, "/Student/StudentSave", "StuID", "dstu", "Name", "D");
+            Assert.Equal("true", app.Get(c, "/Student/addClass?stuId=dstu&classId=dc1").Body);
             Assert.Equal("/Teacher/TeacherProfile/?id=del1", app.Get(c, "/Teacher/delClass?classID=dc1&c_tchrID=del1").Location);
             Assert.DoesNotContain("(dc1)", app.Get(c, "/Teacher/TeacherHome?userName=del1").Body);
             // The same id again starts empty: nothing of the old class is left.
