@@ -1,9 +1,10 @@
 // STAND-IN: an Entity Framework 6 provider over Mono.Data.Sqlite.
 // It exists because no EF6 provider for a database that runs here is served (see shared/STACK.md, "Data").
-// It covers what the application does: queries (nested SELECTs from the command tree), INSERT ... RETURNING,
-// UPDATE and DELETE. There is no DDL or migration support: the tables come from schema .sql files.
-// DateTime values are stored as text "yyyy-MM-dd HH:mm:ss.FFFFFFF" (Mono.Data.Sqlite's own format, also used
-// for constants here), so comparisons and MAX/MIN on them work as text comparisons.
+// It covers the forms the application's queries produce (nested SELECTs from the command tree: scans, filters,
+// projections, ordering, limits, groups with COUNT and MAX), INSERT ... RETURNING, UPDATE and DELETE. There is no
+// DDL or migration support: the tables come from schema .sql files. Every value, constants included, goes as a
+// parameter; Mono.Data.Sqlite stores DateTime values as text "yyyy-MM-dd HH:mm:ss.FFFFFFF", so comparisons and MAX
+// on them work as text comparisons.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -12,10 +13,8 @@ using System.Data.Entity.Core;
 using System.Data.Entity.Core.Common;
 using System.Data.Entity.Core.Common.CommandTrees;
 using System.Data.Entity.Core.Metadata.Edm;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Xml;
 using Mono.Data.Sqlite;
 
@@ -154,7 +153,7 @@ namespace SqliteEF
     }
 
     // Writes SQLite SQL from an EF command tree. Every relational node becomes a SELECT whose columns are named
-    // by the leaf paths of its element type ("Name", or "Extent1.Name" for the rows of a join).
+    // by the leaf paths of its element type.
     sealed class SqlGenerator
     {
         public readonly List<KeyValuePair<string, object>> Constants = new List<KeyValuePair<string, object>>();
@@ -187,22 +186,14 @@ namespace SqliteEF
             if (ins != null)
             {
                 dmlTarget = ins.Target.VariableName;
-                var sb = new StringBuilder("INSERT INTO " + Table(ins.Target));
-                if (ins.SetClauses.Count == 0) sb.Append(" DEFAULT VALUES");
-                else sb.Append(" (" + string.Join(", ", ins.SetClauses.Cast<DbSetClause>().Select(c => Scalar(c.Property)))
-                    + ") VALUES (" + string.Join(", ", ins.SetClauses.Cast<DbSetClause>().Select(c => Scalar(c.Value))) + ")");
-                return sb + Returning(ins.Returning);
+                return "INSERT INTO " + Table(ins.Target) + " (" + string.Join(", ", ins.SetClauses.Cast<DbSetClause>().Select(c => Scalar(c.Property)))
+                    + ") VALUES (" + string.Join(", ", ins.SetClauses.Cast<DbSetClause>().Select(c => Scalar(c.Value))) + ")" + Returning(ins.Returning);
             }
             var upd = tree as DbUpdateCommandTree;
             if (upd != null)
             {
                 dmlTarget = upd.Target.VariableName;
-                var sets = upd.SetClauses.Cast<DbSetClause>().Select(c => Scalar(c.Property) + " = " + Scalar(c.Value)).ToList();
-                if (sets.Count == 0) // nothing to change, but EF still expects the row to be counted
-                {
-                    var key = Q(((DbScanExpression)upd.Target.Expression).Target.ElementType.KeyMembers[0].Name);
-                    sets.Add(key + " = " + key);
-                }
+                var sets = upd.SetClauses.Cast<DbSetClause>().Select(c => Scalar(c.Property) + " = " + Scalar(c.Value));
                 return "UPDATE " + Table(upd.Target) + " SET " + string.Join(", ", sets) + " WHERE " + Scalar(upd.Predicate) + Returning(upd.Returning);
             }
             var del = (DbDeleteCommandTree)tree;
@@ -241,71 +232,29 @@ namespace SqliteEF
                 case DbExpressionKind.Project: return Project((DbProjectExpression)e);
                 case DbExpressionKind.Sort:
                     { var s = (DbSortExpression)e; return "SELECT * FROM " + From(s.Input) + OrderBy(s.SortOrder); }
-                case DbExpressionKind.Skip:
-                    { var s = (DbSkipExpression)e; return "SELECT * FROM " + From(s.Input) + OrderBy(s.SortOrder) + " LIMIT -1 OFFSET " + Scalar(s.Count); }
                 case DbExpressionKind.Limit:
                     {
                         var l = (DbLimitExpression)e;
-                        if (l.Argument is DbSortExpression)
-                        { var s = (DbSortExpression)l.Argument; return "SELECT * FROM " + From(s.Input) + OrderBy(s.SortOrder) + " LIMIT " + Scalar(l.Limit); }
-                        if (l.Argument is DbSkipExpression)
-                        { var s = (DbSkipExpression)l.Argument; return "SELECT * FROM " + From(s.Input) + OrderBy(s.SortOrder) + " LIMIT " + Scalar(l.Limit) + " OFFSET " + Scalar(s.Count); }
+                        var s = l.Argument as DbSortExpression;
+                        if (s != null) return "SELECT * FROM " + From(s.Input) + OrderBy(s.SortOrder) + " LIMIT " + Scalar(l.Limit);
                         return "SELECT * FROM (" + Rel(l.Argument) + ") LIMIT " + Scalar(l.Limit);
                     }
-                case DbExpressionKind.Distinct: return "SELECT DISTINCT * FROM (" + Rel(((DbDistinctExpression)e).Argument) + ")";
-                case DbExpressionKind.UnionAll: return SetOp((DbBinaryExpression)e, " UNION ALL ");
-                case DbExpressionKind.Intersect: return SetOp((DbBinaryExpression)e, " INTERSECT ");
-                case DbExpressionKind.Except: return SetOp((DbBinaryExpression)e, " EXCEPT ");
-                case DbExpressionKind.CrossJoin:
-                    {
-                        var j = (DbCrossJoinExpression)e;
-                        return "SELECT " + JoinColumns(j.Inputs) + " FROM " + string.Join(" CROSS JOIN ", j.Inputs.Select(From));
-                    }
-                case DbExpressionKind.InnerJoin:
-                case DbExpressionKind.LeftOuterJoin:
-                case DbExpressionKind.FullOuterJoin:
-                    {
-                        var j = (DbJoinExpression)e;
-                        string kind = e.ExpressionKind == DbExpressionKind.InnerJoin ? " INNER JOIN " : e.ExpressionKind == DbExpressionKind.LeftOuterJoin ? " LEFT OUTER JOIN " : " FULL OUTER JOIN ";
-                        return "SELECT " + JoinColumns(new[] { j.Left, j.Right }) + " FROM " + From(j.Left) + kind + From(j.Right) + " ON " + Scalar(j.JoinCondition);
-                    }
                 case DbExpressionKind.GroupBy: return GroupBy((DbGroupByExpression)e);
-                case DbExpressionKind.NewInstance:
-                    {
-                        var n = (DbNewInstanceExpression)e;
-                        if (n.Arguments.Count == 0)
-                            return "SELECT " + string.Join(", ", Leaves(((CollectionType)e.ResultType.EdmType).TypeUsage, "").Select(l => "NULL AS " + Q(Col(l.Key)))) + " WHERE 0";
-                        return string.Join(" UNION ALL ", n.Arguments.Select(a => "SELECT " + Columns(a)));
-                    }
                 default: throw new NotSupportedException("SqliteEF: relational expression " + e.ExpressionKind);
             }
         }
 
-        string Columns(DbExpression e) { return string.Join(", ", Expand(e, "").Select(c => c.Value + " AS " + Q(c.Key))); }
-
-        string SetOp(DbBinaryExpression e, string op)
-        {
-            return "SELECT * FROM (" + Rel(e.Left) + ")" + op + "SELECT * FROM (" + Rel(e.Right) + ")";
-        }
-
-        string JoinColumns(IEnumerable<DbExpressionBinding> inputs)
-        {
-            return string.Join(", ", inputs.SelectMany(b => Leaves(b.VariableType, "").Select(l =>
-                Q(b.VariableName) + "." + Q(Col(l.Key)) + " AS " + Q(Path(b.VariableName, l.Key)))));
-        }
-
         string Project(DbProjectExpression p)
         {
-            string sql = "SELECT " + Columns(p.Projection) + " FROM " + From(p.Input);
+            string sql = "SELECT " + string.Join(", ", Expand(p.Projection, "").Select(c => c.Value + " AS " + Q(c.Key))) + " FROM " + From(p.Input);
             // keep the order of a sorted input: sort again outside, on the same columns
             var input = p.Input.Expression;
             if (input is DbLimitExpression) input = ((DbLimitExpression)input).Argument;
-            var sort = input as DbSortExpression; var skip = input as DbSkipExpression;
-            if (sort == null && skip == null) return sql;
-            string v = sort != null ? sort.Input.VariableName : skip.Input.VariableName;
-            rename[v] = p.Input.VariableName;
-            sql += OrderBy(sort != null ? sort.SortOrder : skip.SortOrder);
-            rename.Remove(v);
+            var sort = input as DbSortExpression;
+            if (sort == null) return sql;
+            rename[sort.Input.VariableName] = p.Input.VariableName;
+            sql += OrderBy(sort.SortOrder);
+            rename.Remove(sort.Input.VariableName);
             return sql;
         }
 
@@ -324,13 +273,11 @@ namespace SqliteEF
 
         string Aggregate(DbAggregate a)
         {
-            var f = a as DbFunctionAggregate;
-            if (f == null) throw new NotSupportedException("SqliteEF: group aggregates");
+            var f = (DbFunctionAggregate)a;
             string name = f.Function.Name.ToUpperInvariant();
             if (name == "BIGCOUNT") name = "COUNT";
-            else if (name != "COUNT" && name != "MAX" && name != "MIN" && name != "SUM" && name != "AVG")
-                throw new NotSupportedException("SqliteEF: aggregate " + f.Function.Name);
-            return name + "(" + (f.Distinct ? "DISTINCT " : "") + string.Join(", ", f.Arguments.Select(Scalar)) + ")";
+            else if (name != "COUNT" && name != "MAX") throw new NotSupportedException("SqliteEF: aggregate " + f.Function.Name);
+            return name + "(" + string.Join(", ", f.Arguments.Select(Scalar)) + ")";
         }
 
         // ---- columns of a structured value: (leaf path, sql) ----
@@ -348,9 +295,9 @@ namespace SqliteEF
                 return cols;
             }
             string alias, path;
-            if (e is DbNullExpression) alias = path = null; else Chain(e, out alias, out path);
+            Chain(e, out alias, out path);
             foreach (var l in Leaves(e.ResultType, ""))
-                cols.Add(new KeyValuePair<string, string>(Col(Path(prefix, l.Key)), alias == null ? "NULL" : Ref(alias, Path(path, l.Key))));
+                cols.Add(new KeyValuePair<string, string>(Col(Path(prefix, l.Key)), Ref(alias, Path(path, l.Key))));
             return cols;
         }
 
@@ -373,22 +320,17 @@ namespace SqliteEF
         {
             switch (e.ExpressionKind)
             {
-                case DbExpressionKind.Constant: return Constant(((DbConstantExpression)e).Value);
+                case DbExpressionKind.Constant: // bound as a parameter, by Mono.Data.Sqlite itself
+                    {
+                        string name = "ef_c" + Constants.Count;
+                        Constants.Add(new KeyValuePair<string, object>(name, ((DbConstantExpression)e).Value));
+                        return "@" + name;
+                    }
                 case DbExpressionKind.Null: return "NULL";
                 case DbExpressionKind.ParameterReference: return "@" + ((DbParameterReferenceExpression)e).ParameterName;
                 case DbExpressionKind.VariableReference:
                 case DbExpressionKind.Property:
-                    {
-                        var p = e as DbPropertyExpression;
-                        if (p != null && p.Instance is DbNewInstanceExpression)
-                        {
-                            var n = (DbNewInstanceExpression)p.Instance;
-                            var props = ((StructuralType)n.ResultType.EdmType).Members.OfType<EdmProperty>().ToList();
-                            return Scalar(n.Arguments[props.FindIndex(x => x.Name == p.Property.Name)]);
-                        }
-                        string alias, path; Chain(e, out alias, out path);
-                        return Ref(alias, path);
-                    }
+                    { string alias, path; Chain(e, out alias, out path); return Ref(alias, path); }
                 case DbExpressionKind.Equals: return Binary(e, " = ");
                 case DbExpressionKind.NotEquals: return Binary(e, " <> ");
                 case DbExpressionKind.LessThan: return Binary(e, " < ");
@@ -397,34 +339,12 @@ namespace SqliteEF
                 case DbExpressionKind.GreaterThanOrEquals: return Binary(e, " >= ");
                 case DbExpressionKind.And: return Binary(e, " AND ");
                 case DbExpressionKind.Or: return Binary(e, " OR ");
-                case DbExpressionKind.Plus: return Arith(e, " + ");
-                case DbExpressionKind.Minus: return Arith(e, " - ");
-                case DbExpressionKind.Multiply: return Arith(e, " * ");
-                case DbExpressionKind.Divide: return Arith(e, " / ");
-                case DbExpressionKind.Modulo: return Arith(e, " % ");
-                case DbExpressionKind.UnaryMinus: return "(-" + Scalar(((DbArithmeticExpression)e).Arguments[0]) + ")";
-                case DbExpressionKind.Not: return "(NOT " + Scalar(((DbNotExpression)e).Argument) + ")";
-                case DbExpressionKind.IsNull:
-                    {
-                        var a = ((DbIsNullExpression)e).Argument;
-                        return "(" + (a.ResultType.EdmType is StructuralType ? Expand(a, "")[0].Value : Scalar(a)) + " IS NULL)";
-                    }
+                case DbExpressionKind.IsNull: return "(" + Scalar(((DbIsNullExpression)e).Argument) + " IS NULL)";
                 case DbExpressionKind.Like:
                     {
                         var l = (DbLikeExpression)e;
                         return "(" + Scalar(l.Argument) + " LIKE " + Scalar(l.Pattern) + (l.Escape is DbNullExpression ? "" : " ESCAPE " + Scalar(l.Escape)) + ")";
                     }
-                case DbExpressionKind.Case:
-                    {
-                        var c = (DbCaseExpression)e;
-                        var sb = new StringBuilder("CASE");
-                        for (int i = 0; i < c.When.Count; i++) sb.Append(" WHEN " + Scalar(c.When[i]) + " THEN " + Scalar(c.Then[i]));
-                        return sb + " ELSE " + Scalar(c.Else) + " END";
-                    }
-                case DbExpressionKind.Cast: return Cast((DbCastExpression)e);
-                case DbExpressionKind.Function: return Function((DbFunctionExpression)e);
-                case DbExpressionKind.Element: return "(SELECT * FROM (" + Rel(((DbElementExpression)e).Argument) + ") LIMIT 1)";
-                case DbExpressionKind.IsEmpty: return "(NOT EXISTS (" + Rel(((DbIsEmptyExpression)e).Argument) + "))";
                 default: throw new NotSupportedException("SqliteEF: expression " + e.ExpressionKind);
             }
         }
@@ -433,89 +353,6 @@ namespace SqliteEF
         {
             var b = (DbBinaryExpression)e;
             return "(" + Scalar(b.Left) + op + Scalar(b.Right) + ")";
-        }
-
-        string Arith(DbExpression e, string op)
-        {
-            var a = ((DbArithmeticExpression)e).Arguments;
-            return "(" + Scalar(a[0]) + op + Scalar(a[1]) + ")";
-        }
-
-        string Cast(DbCastExpression c)
-        {
-            string arg = Scalar(c.Argument);
-            var pt = c.ResultType.EdmType as PrimitiveType;
-            if (pt == null || c.Argument is DbNullExpression) return arg;
-            switch (pt.PrimitiveTypeKind)
-            {
-                case PrimitiveTypeKind.Boolean: case PrimitiveTypeKind.Byte: case PrimitiveTypeKind.SByte:
-                case PrimitiveTypeKind.Int16: case PrimitiveTypeKind.Int32: case PrimitiveTypeKind.Int64:
-                    return "CAST(" + arg + " AS INTEGER)";
-                case PrimitiveTypeKind.Single: case PrimitiveTypeKind.Double: case PrimitiveTypeKind.Decimal:
-                    return "CAST(" + arg + " AS REAL)";
-                case PrimitiveTypeKind.String: return "CAST(" + arg + " AS TEXT)";
-                default: return arg;
-            }
-        }
-
-        const string DateFormat = "yyyy-MM-dd HH:mm:ss.FFFFFFF"; // what Mono.Data.Sqlite writes for DateTime parameters
-
-        string Constant(object v)
-        {
-            if (dmlTarget != null) // values of INSERT/UPDATE go as parameters, bound by Mono.Data.Sqlite itself
-            {
-                string name = "ef_c" + Constants.Count;
-                Constants.Add(new KeyValuePair<string, object>(name, v));
-                return "@" + name;
-            }
-            if (v is string) return "'" + ((string)v).Replace("'", "''") + "'";
-            if (v is bool) return (bool)v ? "1" : "0";
-            if (v is DateTime) return "'" + ((DateTime)v).ToString(DateFormat, CultureInfo.InvariantCulture) + "'";
-            if (v is Guid) return Hex(((Guid)v).ToByteArray());
-            if (v is byte[]) return Hex((byte[])v);
-            if (v is double) return ((double)v).ToString("R", CultureInfo.InvariantCulture);
-            if (v is float) return ((float)v).ToString("R", CultureInfo.InvariantCulture);
-            return Convert.ToString(v, CultureInfo.InvariantCulture);
-        }
-
-        static string Hex(byte[] b) { return "X'" + BitConverter.ToString(b).Replace("-", "") + "'"; }
-
-        string Function(DbFunctionExpression f)
-        {
-            var a = f.Arguments.Select(Scalar).ToList();
-            if (f.Function.NamespaceName != "Edm") return f.Function.Name + "(" + string.Join(", ", a) + ")";
-            switch (f.Function.Name)
-            {
-                case "Contains": return "(instr(" + a[0] + ", " + a[1] + ") > 0)";
-                case "StartsWith": return "(substr(" + a[0] + ", 1, length(" + a[1] + ")) = " + a[1] + ")";
-                case "EndsWith": return "(length(" + a[1] + ") = 0 OR substr(" + a[0] + ", -length(" + a[1] + ")) = " + a[1] + ")";
-                case "IndexOf": return "instr(" + a[1] + ", " + a[0] + ")";
-                case "Length": return "length(" + a[0] + ")";
-                case "ToUpper": return "upper(" + a[0] + ")";
-                case "ToLower": return "lower(" + a[0] + ")";
-                case "Trim": return "trim(" + a[0] + ")";
-                case "LTrim": return "ltrim(" + a[0] + ")";
-                case "RTrim": return "rtrim(" + a[0] + ")";
-                case "Substring": return "substr(" + a[0] + ", " + a[1] + ", " + a[2] + ")";
-                case "Left": return "substr(" + a[0] + ", 1, " + a[1] + ")";
-                case "Right": return "substr(" + a[0] + ", -(" + a[1] + "))";
-                case "Replace": return "replace(" + a[0] + ", " + a[1] + ", " + a[2] + ")";
-                case "Concat": return "(" + a[0] + " || " + a[1] + ")";
-                case "Abs": return "abs(" + a[0] + ")";
-                case "Round": return "round(" + string.Join(", ", a) + ")";
-                case "CurrentDateTime": return "strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime')";
-                case "CurrentUtcDateTime": return "strftime('%Y-%m-%d %H:%M:%f', 'now')";
-                case "TruncateTime": return "strftime('%Y-%m-%d 00:00:00', " + a[0] + ")";
-                case "Year": return "CAST(strftime('%Y', " + a[0] + ") AS INTEGER)";
-                case "Month": return "CAST(strftime('%m', " + a[0] + ") AS INTEGER)";
-                case "Day": return "CAST(strftime('%d', " + a[0] + ") AS INTEGER)";
-                case "Hour": return "CAST(strftime('%H', " + a[0] + ") AS INTEGER)";
-                case "Minute": return "CAST(strftime('%M', " + a[0] + ") AS INTEGER)";
-                case "Second": return "CAST(strftime('%S', " + a[0] + ") AS INTEGER)";
-                case "BitwiseAnd": return "(" + a[0] + " & " + a[1] + ")";
-                case "BitwiseOr": return "(" + a[0] + " | " + a[1] + ")";
-                default: throw new NotSupportedException("SqliteEF: function Edm." + f.Function.Name);
-            }
         }
     }
 }
