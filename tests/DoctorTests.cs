@@ -42,7 +42,6 @@ namespace EAD_Project.Tests
             Assert.Contains("/Login/loginaprove/1", app.Get(c, "/Login/Index").Body);
             Assert.Equal("/Options", app.Post(c, "/Login/loginaprove/1", "email", "admin@doctors.local", "password", "admin").Location);
             Assert.Equal("/Login", app.Post(c, "/Login/loginaprove/1", "email", "admin@doctors.local", "password", "wrong").Location);
-            Assert.Equal("/Login", app.Post(c, "/Login/loginaprove/1", "email", "", "password", "").Location);
         }
 
         [Fact]

@@ -135,7 +135,7 @@ namespace EAD_Project.Tests
         public void GraphDegreesAddTo360()
         {
             var c = app.Client();
-            // 1 horror, 3 action, 3 animated: 51 + 154 + 154 = 359 before the rounding is mended
+            // 1 horror, 3 action, 3 animated: the shares round to 51 + 154 + 154 = 359 degrees, and Graphs_1 makes up the 360
             foreach (var f in new[] { "Action:g1", "Action:g2", "Animated:g3" })
                 SaveFilm(c, "AddMovie1", f.Split(':')[1], f.Split(':')[0], "", "g.png");
             var body = app.Get(c, "/Admin/Graphs_1").Body;

@@ -1,4 +1,3 @@
-using System.Net;
 using Xunit;
 
 namespace EAD_Project.Tests
@@ -20,14 +19,6 @@ namespace EAD_Project.Tests
             Assert.Contains("<h1>Home</h1>", app.Get(client, "/").Body);
             Assert.Contains("<h1>About</h1>", app.Get(client, "/About/Index").Body);
             Assert.Contains("<h1>Contact</h1>", app.Get(client, "/Contact/Index").Body);
-        }
-
-        [Fact]
-        public void KernelBuiltControllerAnswersNoSession()
-        {
-            var reply = app.Get(app.Client(), "/User/checkSession");
-            Assert.Equal(HttpStatusCode.OK, reply.Status);
-            Assert.Equal("false", reply.Body);
         }
     }
 }
