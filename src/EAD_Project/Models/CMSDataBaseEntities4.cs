@@ -75,6 +75,5 @@ namespace EAD_project.Models
     public class Result
     {
         public int Id { get; set; }
-        public string userId { get; set; }
     }
 }

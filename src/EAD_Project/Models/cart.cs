@@ -12,10 +12,6 @@ namespace EAD_project.Models
     public class user
     {
         public int Id { get; set; }
-        public string name { get; set; }
-        public string age { get; set; }
-        public string address { get; set; }
-        public string number { get; set; }
         public string loginName { get; set; }
         public string password { get; set; }
         public string type { get; set; }
