@@ -61,7 +61,7 @@ namespace EAD_Project.Tests
             Assert.Equal("/Home/Movies", app.Get(c, "/Account/Login").Location);
             Assert.Equal("/Account/Login", app.Get(c, "/Account/Logout").Location);
             Assert.Null(app.Get(c, "/Account/Login").Location);
-            Assert.Equal("\"3\"", app.Post(c, "/Account/CheckFieldsSignIn", "UserName", "admin", "Password", "admin").Body);
+            Assert.Equal("\"-2\"", app.Post(c, "/Account/CheckFieldsSignIn", "UserName", "admin", "Password", "admin").Body);
             Assert.Equal("/Admin/AMovies", app.Get(c, "/Account/Login").Location);
         }
 
@@ -112,6 +112,8 @@ namespace EAD_Project.Tests
         public void AddUpdateAndDeleteAFilm()
         {
             var c = app.Client();
+            Assert.Equal("/Admin/AddMovie1", SaveFilm(c, "AddMovie1", "Alien", "Horror", "Space", "alien.aspx").Location);
+            Assert.False(File.Exists(Path.Combine(app.AppDir, "Content", "Movies", "alien.aspx")));
             Assert.Equal("/Admin/AMovies", SaveFilm(c, "AddMovie1", "Alien", "Horror", "Space", "alien.png").Location);
             Assert.True(File.Exists(Path.Combine(app.AppDir, "Content", "Movies", "alien.png")));
             Assert.Contains("<td>Alien</td><td>/Content/Movies/alien.png</td><td>Space</td>", app.Get(c, "/Admin/AMovies").Body);
@@ -143,6 +145,11 @@ namespace EAD_Project.Tests
             var d = Regex.Matches(body, "<span id=\"\\w+\">(\\d+)</span>").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)).ToList();
             Assert.Equal(3, d.Count);
             Assert.Equal(360, d.Sum());
+            // with no film of the three types every share is 0
+            app.Sql("Database1Entities3", "UPDATE Movie1 SET MovieType = '_' || MovieType");
+            var none = app.Get(c, "/Admin/Graphs_1");
+            app.Sql("Database1Entities3", "UPDATE Movie1 SET MovieType = substr(MovieType, 2)");
+            Assert.Equal(3, Regex.Matches(none.Body, "<span id=\"\\w+\">0</span>").Count);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using Ead_Project.Models;
 using System;
 using System.Collections.Generic;
 using System.Web;
+using System.Web.Configuration;
 using System.Web.Mvc;
 
 namespace Ead_Project.Controllers
@@ -214,10 +215,10 @@ namespace Ead_Project.Controllers
                     message = "-1";
 
                 }
-                if (uname == "admin" && pass == "admin")
+                if (uname == WebConfigurationManager.AppSettings["FilmAdminName"] && pass == WebConfigurationManager.AppSettings["FilmAdminPassword"])
                 {
                     Session["UserName"] = "2";
-                    message = "3";
+                    message = "-2";
                 }
             }
 

@@ -1,4 +1,5 @@
 using Ead_Project.Models;
+using EAD_Project.Utils;
 using System;
 using System.Collections.Generic;
 
@@ -37,6 +38,11 @@ namespace EAD_Project.Controllers
             List<int> list = new List<int>();
             list = repo.checkGraphs();
             double sum = double.Parse(list[0]+"") + double.Parse(list[1]+"") + double.Parse(list[2]+"");
+            if (sum == 0)
+            {
+                ViewBag.h = ViewBag.a = ViewBag.anim = "0";
+                return View();
+            }
             double h = (double.Parse(list[0] + "") / sum * 1 * 360);
             double a = (double.Parse(list[1] + "") / sum * 1 * 360);
             double anim = (double.Parse(list[2] + "") / sum * 1 * 360);
@@ -105,7 +111,8 @@ namespace EAD_Project.Controllers
                 var file = Request.Files[i];
 
                 var fileName = System.IO.Path.GetFileName(file.FileName);
-
+                if (!App_Utils.isImage(fileName))
+                    return RedirectToAction("AddMovie1");
                 var path = System.IO.Path.Combine(
                     Server.MapPath("/Content/Movies"), fileName
                 );
@@ -138,7 +145,8 @@ namespace EAD_Project.Controllers
                 var file = Request.Files[i];
 
                 var fileName = System.IO.Path.GetFileName(file.FileName);
-
+                if (!App_Utils.isImage(fileName))
+                    return RedirectToAction("UpdateMovie1");
                 var path = System.IO.Path.Combine(
                     Server.MapPath("/Content/Movies"), fileName
                 );

@@ -51,5 +51,12 @@ namespace EAD_Project.Utils
             DateTime currUtc = DateTime.UtcNow;
             return currUtc; 
         }
+
+        public static bool isImage(string fileName)
+        {
+            // Only image files may be saved into the web-served image folders.
+            string ext = System.IO.Path.GetExtension(fileName).ToLower();
+            return ext == ".png" || ext == ".jpg" || ext == ".jpeg" || ext == ".gif" || ext == ".bmp";
+        }
     }
 }
