@@ -15,11 +15,11 @@ namespace EAD_Project.Tests
             this.app = app;
         }
 
-        private Reply AddProduct(HttpClient c, string name, string type)
+        private Reply AddProduct(HttpClient c, string name, string type, string image = ".png")
         {
             var form = new MultipartFormDataContent { { new StringContent(name), "name" }, { new StringContent("acme"), "brand" },
                 { new StringContent("50"), "price" }, { new StringContent("3"), "quantity" }, { new StringContent(type), "type" },
-                { new ByteArrayContent(new byte[] { 1, 2 }), "file", name + ".png" } };
+                { new ByteArrayContent(new byte[] { 1, 2 }), "file", name + image } };
             return app.Post(c, "/Manager/add", form);
         }
 
@@ -28,6 +28,8 @@ namespace EAD_Project.Tests
         {
             var c = app.Client();
             Assert.Contains("name=\"quantity\"", app.Get(c, "/Manager/Addproduct1").Body);
+            Assert.Equal("/Manager/Addproduct1", AddProduct(c, "mgr1", "tv", ".aspx").Location);
+            Assert.False(File.Exists(Path.Combine(app.AppDir, "Files", "mgr1.aspx")));
             Assert.Contains("Done", AddProduct(c, "mgr1", "tv").Body);
             Assert.True(File.Exists(Path.Combine(app.AppDir, "Files", "mgr1.png")));
             Assert.Contains("<td>mgr1</td><td>acme</td><td>50</td>", app.Get(c, "/Manager/view").Body);
@@ -107,24 +109,13 @@ namespace EAD_Project.Tests
             Assert.Equal("false", app.Get(c, "/Admin/CheckUserName?userId=none").Body);
             Assert.Equal("false", app.Get(c, "/Admin/AdminCheckReceiver?receiver=adm1").Body);
             Assert.Equal("true", app.Get(c, "/Admin/AdminCheckReceiver?receiver=none").Body);
+            // the changes of an admin's own data need the admin's session, which nothing here sets
             app.Post(c, "/Admin/AdminUpdateProfileNow", "id", "adm1", "adminName", "Bee", "adminAddress", "st", "branch", "north", "phone", "9");
-            Assert.Equal("Bee|st|9|north", app.Sql("CMSDataBaseEntities4", "select name, address, phone, branch from Users where userId = 'adm1'"));
-            Assert.Equal("/Admin/AdminDeleteTeacher", app.Get(c, "/Admin/AdminDeleteTeacherNow?id=7").Location);
-            Assert.Equal("/Admin/AdminDeleteStudent", app.Get(c, "/Admin/AdminDeleteStudentNow?id=st1").Location);
-            Assert.Equal("0|0", app.Sql("CMSDataBaseEntities4", "select (select count(*) from teachers where teacher_id = 7), (select count(*) from students where student_id = 'st1')"));
-        }
-
-        [Fact]
-        public void AdminChangePasswordNeedsRightOldAndMatchingNew()
-        {
-            var c = app.Client();
-            app.Sql("CMSDataBaseEntities4", "insert into Users (userId, password) values ('adm2', 'old')");
-            string url = "/Admin/AdminChangePasswordNow?id=adm2&oldPassword=";
-            Assert.Equal("/Admin/AdminChangePassword", app.Get(c, url + "bad&newPassword=n&conPassword=n").Location);
-            Assert.Equal("/Admin/AdminChangePassword", app.Get(c, url + "old&newPassword=n&conPassword=m").Location);
-            Assert.Equal("old", app.Sql("CMSDataBaseEntities4", "select password from Users where userId = 'adm2'"));
-            Assert.Equal("/Admin/AdminHomePage", app.Get(c, url + "old&newPassword=n&conPassword=n").Location);
-            Assert.Equal("n", app.Sql("CMSDataBaseEntities4", "select password from Users where userId = 'adm2'"));
+            Assert.Equal("/Home/Login", app.Get(c, "/Admin/AdminChangePasswordNow?id=adm1&oldPassword=old&newPassword=n&conPassword=n").Location);
+            Assert.Equal("old|", app.Sql("CMSDataBaseEntities4", "select password, name from Users where userId = 'adm1'"));
+            Assert.Equal("/Home/Login", app.Get(c, "/Admin/AdminDeleteTeacherNow?id=7").Location);
+            Assert.Equal("/Home/Login", app.Get(c, "/Admin/AdminDeleteStudentNow?id=st1").Location);
+            Assert.Equal("1|1", app.Sql("CMSDataBaseEntities4", "select (select count(*) from teachers where teacher_id = 7), (select count(*) from students where student_id = 'st1')"));
         }
     }
 }

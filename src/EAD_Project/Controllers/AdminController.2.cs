@@ -48,6 +48,10 @@ namespace EAD_Project.Controllers
 
         public ActionResult AdminChangePasswordNow(String id, String oldPassword, String newPassword, String conPassword)
         {
+            if (Session["adminId"] == null || Session["adminName"] == null || Session["adminId"].ToString() != id)
+            {
+                return RedirectToAction("Login", "Home");
+            }
             User user = ctx.Users.FirstOrDefault(x => x.userId == id);
             if (user.password == oldPassword)
             {
@@ -94,6 +98,10 @@ namespace EAD_Project.Controllers
 
         public  ActionResult AdminUpdateProfileNow(string id,string adminName,string adminAddress,string branch, string phone)
         {
+            if (Session["adminId"] == null || Session["adminName"] == null || Session["adminId"].ToString() != id)
+            {
+                return RedirectToAction("Login", "Home");
+            }
             User user = ctx.Users.FirstOrDefault(x => x.userId == id);
             user.name = adminName;
             user.address = adminAddress;
@@ -145,6 +153,10 @@ namespace EAD_Project.Controllers
 
         public ActionResult AdminDeleteTeacherNow(int id)
         {
+            if (Session["adminId"] == null || Session["adminName"] == null)
+            {
+                return RedirectToAction("Login", "Home");
+            }
             teacher teacher = ctx.teachers.FirstOrDefault(x => x.teacher_id == id);
             ctx.teachers.Remove(teacher);
             ctx.SaveChanges();
@@ -206,6 +218,10 @@ namespace EAD_Project.Controllers
 
         public ActionResult AdminDeleteStudentNow(string id)
         {
+            if (Session["adminId"] == null || Session["adminName"] == null)
+            {
+                return RedirectToAction("Login", "Home");
+            }
             student student = ctx.students.FirstOrDefault(x => x.student_id == id);
             ctx.students.Remove(student);
             ctx.SaveChanges();
@@ -236,8 +252,8 @@ namespace EAD_Project.Controllers
         {
             if (Session["adminId"] != null && Session["adminName"] != null)
             {
-                Message message = (ctx.Messages.ToList()).Where(x => x.receiver == "feedback").Last();
-                ViewBag.message = message.messageContent;
+                Message message = (ctx.Messages.ToList()).Where(x => x.receiver == "feedback").LastOrDefault();
+                ViewBag.message = message == null ? null : message.messageContent;
                 return View(message);
             }
             return RedirectToAction("Login", "Home");

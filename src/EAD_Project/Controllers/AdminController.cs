@@ -66,7 +66,7 @@ namespace EAD_Project.Controllers
         }
         public ActionResult Delete()
         {
-            Database1Entities2 db = new Database1Entities2();
+            Database1Entities2 db = dx;
             var name = Request["n"];
             var model = Request["m"];
             var mn = db.Mobiles.Where(m => m.CompanyName.Equals(name) && m.Model.Equals(model)).FirstOrDefault();
@@ -86,7 +86,7 @@ namespace EAD_Project.Controllers
         public ActionResult updateMobile()
         {
 
-            Database1Entities2 db = new Database1Entities2();
+            Database1Entities2 db = dx;
             var name = Request["n"];
             var model = Request["m"];
             var mn = db.Mobiles.Where(m => m.CompanyName.Equals(name) && m.Model.Equals(model)).FirstOrDefault();
@@ -142,7 +142,7 @@ namespace EAD_Project.Controllers
             {
                 Session["name"] = " ";
             }
-            Database1Entities2 db = new Database1Entities2();
+            Database1Entities2 db = dx;
             List<Mobile> list = db.Mobiles.ToList();
             if (list.Count > 0)
             {
@@ -165,6 +165,8 @@ namespace EAD_Project.Controllers
         protected override void Dispose(bool disposing)
         {
             dx.Dispose();
+            ctx.Dispose();
+            db.Dispose();
             base.Dispose(disposing);
         }
     }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using EAD_project.Models;
+using EAD_Project.Utils;
 namespace EAD_project.Controllers
 {
     public class ManagerController : Controller
@@ -41,6 +42,8 @@ namespace EAD_project.Controllers
 
                 var tmp = Request.Files[i];
                 string fileName = Path.GetFileName(tmp.FileName);
+                if (!App_Utils.isImage(fileName))
+                    return RedirectToAction("Addproduct1");
                 tmp.SaveAs(Server.MapPath("~\\Files\\" + fileName));
                 obj.image = fileName;
 
@@ -68,6 +71,8 @@ namespace EAD_project.Controllers
 
                 var tmp = Request.Files[i];
                 string fileName = Path.GetFileName(tmp.FileName);
+                if (!App_Utils.isImage(fileName))
+                    return RedirectToAction("changeproduct", new { name });
                 tmp.SaveAs(Server.MapPath("~\\Files\\" + fileName));
                   f = fileName;
                 

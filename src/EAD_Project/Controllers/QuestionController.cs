@@ -25,7 +25,8 @@ namespace Ead_project.Controllers
 
             Question q = entities.Questions.Find(u);
 
-            entities.Questions.Remove(q);
+            if (q != null)
+                entities.Questions.Remove(q);
 
             entities.SaveChanges();
             return RedirectToAction("Login","Home");

@@ -16,8 +16,12 @@ namespace EAD_Project.Models
 
         public void removePost(int id)
         {
-            db.ADD_POST.Remove(db.ADD_POST.Find(id));
-            db.SaveChanges();
+            ADD_POST post = db.ADD_POST.Find(id);
+            if (post != null)
+            {
+                db.ADD_POST.Remove(post);
+                db.SaveChanges();
+            }
         }
     }
 }
