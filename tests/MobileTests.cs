@@ -36,16 +36,25 @@ namespace EAD_Project.Tests
             return client;
         }
 
-        private Reply Add(string url, string company, string model, int price, int camera)
+        private HttpClient Admin()
         {
+            var admin = app.Client();
+            Assert.Equal("/Admin/AddMobile", app.Post(admin, "/User/login", "Name", "admin", "Password", "admin").Location);
+            return admin;
+        }
+
+        private Reply Add(string url, string company, string model, int price, int camera, string image = ".png", HttpClient admin = null)
+        {
+            admin = admin ?? Admin();
             var form = new MultipartFormDataContent();
+            form.Add(new StringContent(Regex.Match(app.Get(admin, "/Mobile/uploadMobile").Body, "__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value), "__RequestVerificationToken");
             foreach (var f in new[] { "OS", "Memory", "Colour", "Browser", "Processor", "RingTone" }) form.Add(new StringContent("x"), f);
             form.Add(new StringContent(company), "CompanyName");
             form.Add(new StringContent(model), "Model");
             form.Add(new StringContent(price.ToString()), "Price");
             form.Add(new StringContent(camera.ToString()), "Camera");
-            form.Add(new ByteArrayContent(new byte[] { 1, 2, 3 }), "file", model + ".png");
-            return app.Post(app.Client(), url, form);
+            form.Add(new ByteArrayContent(new byte[] { 1, 2, 3 }), "file", model + image);
+            return app.Post(admin, url, form);
         }
 
         private static int Cells(Reply r)
@@ -59,6 +68,7 @@ namespace EAD_Project.Tests
             var r = app.Get(app.Client(), "/User/Index");
             Assert.Equal(200, (int)r.Status);
             Assert.Equal(0, Cells(r));
+            Assert.Contains(">Log-in |</a>", r.Body);
         }
 
         [Fact]
@@ -111,6 +121,8 @@ namespace EAD_Project.Tests
             Assert.Equal(4, Cells(one));
             Assert.Equal(4, Regex.Matches(one.Body, "Browsy B1").Count);
             Assert.Equal(0, Cells(app.Get(c, "/Mobile/SearchByBrands?u=Nobody")));
+            foreach (var m in new[] { "Q1", "Q2", "Q3", "Q4" }) Add("/Admin/save", "Quad", m, 10, 5);
+            Assert.Equal(4, Cells(app.Get(c, "/Mobile/SearchByBrands?u=Quad")));
         }
 
         [Fact]
@@ -155,20 +167,26 @@ namespace EAD_Project.Tests
             var visitor = app.Client();
             foreach (var page in new[] { "AddMobile", "deleteMobile", "up" })
                 Assert.Equal("/User/newLogin", app.Get(visitor, "/Admin/" + page).Location);
-            var admin = app.Client();
-            app.Post(admin, "/User/login", "Name", "admin", "Password", "admin");
+            foreach (var url in new[] { "/Admin/save", "/Admin/Update", "/Mobile/save" })
+                Assert.Equal("/User/newLogin", Add(url, "Admy", "AD0", 900, 9, ".png", visitor).Location);
+            var admin = Admin();
             Assert.Contains("name=\"file\"", app.Get(admin, "/Admin/AddMobile").Body);
             Assert.Contains("name=\"m\"", app.Get(admin, "/Admin/deleteMobile").Body);
             Assert.Contains("name=\"m\"", app.Get(admin, "/Admin/up").Body);
             Assert.Equal("/Mobile/uploadMobile", Add("/Admin/save", "Admy", "AD1", 900, 9).Location);
             Assert.True(File.Exists(Path.Combine(app.AppDir, "images", "AD1.png")));
+            app.Post(visitor, "/Admin/Delete", "n", "Admy", "m", "AD1");
+            Assert.Equal("/Admin/AddMobile", Add("/Admin/save", "Admy", "AD3", 900, 9, ".aspx").Location);
+            Assert.False(File.Exists(Path.Combine(app.AppDir, "images", "AD3.aspx")));
             Assert.Contains("name=\"file\"", app.Get(admin, "/Mobile/uploadMobile").Body);
             Add("/Mobile/save", "Admy", "AD2", 900, 9);
             Assert.Contains("Admy AD2", app.Get(admin, "/Admin/Index1").Body);
             Assert.Contains("value=\"900\"", app.Get(admin, "/Admin/updateMobile?n=Admy&m=AD1").Body);
             Assert.Equal("/Admin/AddMobile", Add("/Admin/Update", "Admy", "AD1", 950, 9).Location);
-            Assert.Contains("Admy AD1, 950", app.Get(admin, "/Mobile/SearchByBrands?u=Admy").Body);
-            app.Post(admin, "/Admin/Delete", "n", "Admy", "m", "AD2");
+            var brand = app.Get(admin, "/Mobile/SearchByBrands?u=Admy").Body;
+            Assert.Contains("Admy AD1, 950", brand);
+            Assert.DoesNotContain("AD0", brand);
+            app.Post(Admin(), "/Admin/Delete", "n", "Admy", "m", "AD2");
             Assert.DoesNotContain("AD2", app.Get(admin, "/Admin/Index1").Body);
         }
 

@@ -9,6 +9,7 @@ namespace EAD_Project.Controllers
     using System.Web;
     using System.Web.Mvc;
     using System.IO;
+    using EAD_Project.Utils;
     
     public partial class AdminController : Controller
     {
@@ -37,9 +38,13 @@ namespace EAD_Project.Controllers
         }
         public ActionResult save(HttpPostedFileBase file, Mobile m)
         {
+            if (!(Session["name"] + "").Equals("Admin"))
+                return Redirect("~/User/newLogin");
             if (file != null && file.ContentLength > 0)
             {
                 var fileName = Path.GetFileName(file.FileName);
+                if (!App_Utils.isImage(fileName))
+                    return Redirect("~/Admin/AddMobile");
                 var path = Path.Combine(Server.MapPath("~/images/"), fileName);
                 m.Path = "../images/" + fileName.ToString();
                 file.SaveAs(path);
@@ -66,6 +71,8 @@ namespace EAD_Project.Controllers
         }
         public ActionResult Delete()
         {
+            if (!(Session["name"] + "").Equals("Admin"))
+                return Redirect("~/User/newLogin");
             Database1Entities2 db = dx;
             var name = Request["n"];
             var model = Request["m"];
@@ -111,9 +118,13 @@ namespace EAD_Project.Controllers
         }
         public ActionResult Update(HttpPostedFileBase file, Mobile p)
         {
+            if (!(Session["name"] + "").Equals("Admin"))
+                return Redirect("~/User/newLogin");
             if (file != null && file.ContentLength > 0)
             {
                 var fileName = Path.GetFileName(file.FileName);
+                if (!App_Utils.isImage(fileName))
+                    return Redirect("~/Admin/up");
                 var path = Path.Combine(Server.MapPath("~/images/"), fileName);
                 p.Path = "../images/" + fileName.ToString();
                 file.SaveAs(path);
@@ -146,12 +157,11 @@ namespace EAD_Project.Controllers
             List<Mobile> list = db.Mobiles.ToList();
             if (list.Count > 0)
             {
-                do
+                while (list.Count % 4 != 0)
                 {
                     list.Add(list.First());
 
                 }
-                while (list.Count % 4 != 0);
             }
             ViewBag.t = list.Count;
             ViewBag.p = "Login |";

@@ -9,6 +9,7 @@ namespace EAD_Project.Controllers
     using System.Web;
     using System.Web.Mvc;
     using System.IO;
+    using EAD_Project.Utils;
 
     public class MobileController : Controller
     {
@@ -34,12 +35,11 @@ namespace EAD_Project.Controllers
             List<Mobile> list = db.Mobiles.Where(x => x.CompanyName == u).ToList();
             if (list.Count > 0)
             {
-                do
+                while (list.Count % 4 != 0)
                 {
                     list.Add(list.First());
 
                 }
-                while (list.Count % 4 != 0);
             }
             ViewBag.t = list.Count;
 
@@ -54,12 +54,11 @@ namespace EAD_Project.Controllers
             List<Mobile> list = db.Mobiles.Where(i => i.Price > x && i.Price < y).ToList();
             if (list.Count > 0)
             {
-                do
+                while (list.Count % 4 != 0)
                 {
                     list.Add(list.First());
 
                 }
-                while (list.Count % 4 != 0);
             }
             ViewBag.t = list.Count;
             return View(list);
@@ -71,12 +70,11 @@ namespace EAD_Project.Controllers
             var list = db.Mobiles.Where(x => x.Camera == q).ToList();
             if (list.Count > 0)
             {
-                do
+                while (list.Count % 4 != 0)
                 {
                     list.Add(list.First());
 
                 }
-                while (list.Count % 4 != 0);
             }
             ViewBag.t = list.Count;
             return View(list);
@@ -98,12 +96,11 @@ namespace EAD_Project.Controllers
             }
             else
             {
-                do
+                while (list.Count % 4 != 0)
                 {
                     list.Add(list.First());
 
                 }
-                while (list.Count % 4 != 0);
                 ViewBag.t = list.Count;
 
                 return View(list);
@@ -116,21 +113,26 @@ namespace EAD_Project.Controllers
             List<Mobile> users = mobile.newProduct();
             if (users.Count > 0)
             {
-                do
+                while (users.Count % 4 != 0)
                 {
                     users.Add(users.First());
 
                 }
-                while (users.Count % 4 != 0);
             }
             ViewBag.t = users.Count;
             return View(users);
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult save(HttpPostedFileBase file, Mobile m)
         {
+            if (!(Session["name"] + "").Equals("Admin"))
+                return Redirect("~/User/newLogin");
             if (file != null && file.ContentLength > 0)
             {
                 var fileName = Path.GetFileName(file.FileName);
+                if (!App_Utils.isImage(fileName))
+                    return Redirect("~/Mobile/uploadMobile");
                 var path = Path.Combine(Server.MapPath("~/images/"), fileName);
                 m.Path = "../images/" + fileName.ToString();
                 file.SaveAs(path);

@@ -17,10 +17,10 @@ namespace EAD_Project.Controllers
             Database1Entities2 d = new Database1Entities2();
             List<Mobile> m = d.Mobiles.ToList();
             if (m.Count > 0)
-            do
+            while (m.Count % 4 != 0)
             {
                 m.Add(m.First());
-            } while (m.Count % 4 != 0);
+            }
             ViewBag.t = m.Count;
             if (Session["username"] != null)
             {
@@ -36,7 +36,7 @@ namespace EAD_Project.Controllers
             }
             else
             {
-                ViewBag.p = "Log-out |";
+                ViewBag.p = "Log-in |";
             }
             return View(m);
         }
@@ -120,7 +120,7 @@ namespace EAD_Project.Controllers
         public ActionResult contactUs()
         {
             string a = Session["username"] + "";
-            if (a.Equals("ppp"))
+            if (a.Equals("ppp") || a.Equals(""))
                 ViewBag.p = "Log-in |";
             else
                 ViewBag.p = "Log-out |";
@@ -136,7 +136,7 @@ namespace EAD_Project.Controllers
         public ActionResult aboutUs()
         {
             string a = Session["username"] + "";
-            if (a.Equals("ppp"))
+            if (a.Equals("ppp") || a.Equals(""))
                 ViewBag.p = "Log-in |";
             else
                 ViewBag.p = "Log-out |";
@@ -145,7 +145,7 @@ namespace EAD_Project.Controllers
         public ActionResult Signup()
         {
             string a = Session["username"] + "";
-            if (a.Equals("ppp"))
+            if (a.Equals("ppp") || a.Equals(""))
                 ViewBag.p = "Log-in |";
             else
                 ViewBag.p = "Log-out |";
