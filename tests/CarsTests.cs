@@ -117,6 +117,8 @@ namespace EAD_Project.Tests
             var bare = NewName();
             AddCar(admin, bare, "");
             Assert.Contains("pic1.jpg", app.Get(admin, "/User/SearchACar?model=" + bare).Body);
+            Assert.Equal("", AddCar(admin, NewName(), "car.aspx"));
+            Assert.False(File.Exists(Path.Combine(app.AppDir, "images", "car.aspx")));
             Assert.Contains("Civic", app.Get(admin, "/Admin/getModel?u=2").Body);
 
             var banner = new MultipartFormDataContent();
@@ -124,6 +126,10 @@ namespace EAD_Project.Tests
             banner.Add(new ByteArrayContent(new byte[] { 1 }), "banner", bannerName);
             Assert.Equal("/Admin/AddBanner", app.Post(admin, "/Admin/banner", banner).Location);
             Assert.True(File.Exists(Path.Combine(app.AppDir, "images", bannerName)));
+            var script = new MultipartFormDataContent();
+            script.Add(new ByteArrayContent(new byte[] { 1 }), "banner", "b.aspx");
+            Assert.Equal("/Admin/AddBanner", app.Post(admin, "/Admin/banner", script).Location);
+            Assert.False(File.Exists(Path.Combine(app.AppDir, "images", "b.aspx")));
             Assert.Equal("true", app.Get(admin, "/Admin/saveOffer?u=" + Offer).Body);
 
             var name = NewName();
@@ -143,8 +149,11 @@ namespace EAD_Project.Tests
             var none = app.Get(c, "/User/GetOffer");
             Assert.Equal(System.Net.HttpStatusCode.OK, none.Status);
             Assert.Equal("", none.Body);
-            app.Get(c, "/Admin/saveOffer?u=first");
-            app.Get(c, "/Admin/saveOffer?u=second");
+            Assert.Equal("false", app.Get(c, "/Admin/saveOffer?u=first").Body);
+            Assert.Equal("", app.Get(c, "/User/GetOffer").Body);
+            var admin = Admin();
+            app.Get(admin, "/Admin/saveOffer?u=first");
+            app.Get(admin, "/Admin/saveOffer?u=second");
             Assert.Contains("\"offer\":\"second\"", app.Get(c, "/User/GetOffer").Body);
         }
 
@@ -153,7 +162,8 @@ namespace EAD_Project.Tests
         {
             var admin = Admin();
             var cid = AddCar(admin, NewName(), "");
-            Assert.Equal("true", app.Get(admin, "/Admin/SaveUpdate?id=" + cid + "&make=&model=&year=&power=2000&price=").Body);
+            Assert.Equal("false", app.Post(Customer(NewName()), "/Admin/SaveUpdate", "id", cid, "power", "1").Body);
+            Assert.Equal("true", app.Post(admin, "/Admin/SaveUpdate", "id", cid, "make", "", "power", "2000").Body);
             var car = app.Get(admin, "/Admin/getCars?u=" + cid).Body;
             Assert.Contains("\"make\":\"Honda\"", car);
             Assert.Contains("\"power\":\"2000\"", car);
@@ -184,7 +194,9 @@ namespace EAD_Project.Tests
 
             var gone = NewName();
             var gid = AddCar(admin, gone, "");
-            Assert.Equal("true", app.Get(c, "/User/DeleteCar?cid=" + gid).Body);
+            Assert.Equal("false", app.Get(c, "/User/DeleteCar?cid=" + gid).Body);
+            Assert.Contains(gone, app.Get(c, "/User/GetAll").Body);
+            Assert.Equal("true", app.Get(admin, "/User/DeleteCar?cid=" + gid).Body);
             Assert.DoesNotContain(gone, app.Get(c, "/User/GetAll").Body);
         }
 
@@ -208,7 +220,17 @@ namespace EAD_Project.Tests
             app.Get(visitor, "/Home/Index");
             Assert.Equal("/", app.Get(visitor, "/User/SearchCar").Location);
             Assert.Equal("/", app.Get(visitor, "/Admin/Index").Location);
-            Assert.Equal("/", app.Get(Customer(NewName()), "/Admin/AddCar").Location);
+            var customer = Customer(NewName());
+            Assert.Equal("/", app.Get(customer, "/Admin/AddCar").Location);
+            Assert.Equal("/", app.Get(customer, "/Admin/ViewSuggestion").Location);
+            foreach (var post in new[] { "addCar", "banner" })
+            {
+                var form = new MultipartFormDataContent { { new ByteArrayContent(new byte[] { 1 }), "image", "v.png" } };
+                Assert.Equal("/", app.Post(customer, "/Admin/" + post, form).Location);
+            }
+            Assert.False(File.Exists(Path.Combine(app.AppDir, "images", "v.png")));
+            foreach (var json in new[] { "getAllUsers", "getUsers?u=1", "getBookings" })
+                Assert.Equal("false", app.Get(customer, "/Admin/" + json).Body);
         }
     }
 }

@@ -1,4 +1,5 @@
 using Ead_Project.Models;
+using EAD_Project.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,8 +39,16 @@ namespace EAD_Project.Controllers
         [HttpPost]
         public ActionResult addCar(car c)
         {
+            if (!Equals(Session["aid"], 1))
+            {
+                return RedirectToAction("Index", "Home");
+            }
             var img = Request.Files[0];
             c.image = System.IO.Path.GetFileName(img.FileName);
+            if (c.image != "" && !App_Utils.isImage(c.image))
+            {
+                return RedirectToAction("AddCar");
+            }
             if (c.image != "")
             {
                 // specifying where you wanna save that image
@@ -67,8 +76,16 @@ namespace EAD_Project.Controllers
 
         [HttpPost]
         public ActionResult banner () {
+            if (!Equals(Session["aid"], 1))
+            {
+                return RedirectToAction("Index", "Home");
+            }
             HttpPostedFileBase postedFile = Request.Files[0];
             string fileName = System.IO.Path.GetFileName(postedFile.FileName);
+            if (fileName != "" && !App_Utils.isImage(fileName))
+            {
+                return RedirectToAction("AddBanner");
+            }
             if (fileName != "")
             {
                 string path = System.IO.Path.Combine(Server.MapPath("~/images/"), fileName);
@@ -158,6 +175,10 @@ namespace EAD_Project.Controllers
         }
 
         public ActionResult ViewSuggestion() {
+            if (!Equals(Session["aid"], 1))
+            {
+                return RedirectToAction("Index", "Home");
+            }
             var msg = db.messages.Select(x => x);
             List<message> ff = msg.ToList();
 
@@ -165,6 +186,10 @@ namespace EAD_Project.Controllers
         }
 
         public JsonResult saveOffer() {
+            if (!Equals(Session["aid"], 1))
+            {
+                return Json(false, JsonRequestBehavior.AllowGet);
+            }
             string msg = Request["u"];
             adal.saveOffer(msg);
 
@@ -172,6 +197,10 @@ namespace EAD_Project.Controllers
         }
 
         public JsonResult getBookings() {
+            if (!Equals(Session["aid"], 1))
+            {
+                return Json(false, JsonRequestBehavior.AllowGet);
+            }
             List<booking> b = adal.getBookings();
             return Json(b, JsonRequestBehavior.AllowGet);
         }
@@ -183,36 +212,49 @@ namespace EAD_Project.Controllers
         }
 
         public JsonResult getUsers() {
+            if (!Equals(Session["aid"], 1))
+            {
+                return Json(false, JsonRequestBehavior.AllowGet);
+            }
             int uid = Int32.Parse(Request["u"]);
             var users = adal.getUsers(uid);
             return Json(users, JsonRequestBehavior.AllowGet);
         }
 
         public JsonResult getAllUsers() {
+            if (!Equals(Session["aid"], 1))
+            {
+                return Json(false, JsonRequestBehavior.AllowGet);
+            }
             List<user> users = adal.getAllUsers();
             return Json(users, JsonRequestBehavior.AllowGet);
             
         }
 
+        [HttpPost]
         public JsonResult SaveUpdate() {
+            if (!Equals(Session["aid"], 1))
+            {
+                return Json(false, JsonRequestBehavior.AllowGet);
+            }
             int id = Int32.Parse(Request["id"]);
             var car = adal.getCars(id);
-            if (Request["make"]!="") {
+            if (!string.IsNullOrEmpty(Request["make"])) {
                 car.make = Request["make"];
             }
-            if (Request["model"] != "")
+            if (!string.IsNullOrEmpty(Request["model"]))
             {
                 car.model = Request["model"];
             }
-            if (Request["year"] != "")
+            if (!string.IsNullOrEmpty(Request["year"]))
             {
                 car.year = Request["year"];
             }
-            if (Request["power"] != "")
+            if (!string.IsNullOrEmpty(Request["power"]))
             {
                 car.power = Request["power"];
             }
-            if (Request["price"] != "")
+            if (!string.IsNullOrEmpty(Request["price"]))
             {
                 car.price = Request["price"];
             }

@@ -34,6 +34,10 @@ namespace EAD_Project.Controllers
         public JsonResult DeleteCar()
 
         {
+            if (!Equals(Session["aid"], 1))
+            {
+                return Json(false, JsonRequestBehavior.AllowGet);
+            }
             int cid = int.Parse(Request["cid"]);
             udal.deleteCar(cid);
             return Json(true, JsonRequestBehavior.AllowGet);
