@@ -60,9 +60,14 @@ namespace EAD_Project.Tests
             form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("notes")), "file", "week1.txt");
             Assert.StartsWith("/Teacher/TeacherHome/?userName=home1&classId=hc1", app.Post(c, "/Teacher/UpLoadLec", form).Location);
             Assert.True(File.Exists(Path.Combine(app.AppDir, "Files", "week1.txt")));
+            form = new MultipartFormDataContent { { new StringContent("home1"), "tchrId" }, { new StringContent("hc1"), "classId" } };
+            form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("x")), "file", "week2.aspx");
+            Assert.Equal("/Teacher/TeacherHome/?userName=home1&classId=hc1", app.Post(c, "/Teacher/UpLoadLec", form).Location);
+            Assert.False(File.Exists(Path.Combine(app.AppDir, "Files", "week2.aspx")));
             app.Get(c, "/Teacher/Announcement?t_Id=home1&c_id=hc1&an=Exam+friday");
             var home = app.Get(c, "/Teacher/TeacherHome?userName=home1").Body;
             Assert.Contains("<li>week1.txt</li>", home);
+            Assert.DoesNotContain("week2", home);
             Assert.Contains("<li>Exam friday</li>", home);
             Assert.Contains("\"Name\":\"week1.txt\"", app.Get(c, "/Teacher/getLectures?classId=hc1").Body);
             Assert.Contains("\"Announment\":\"Exam friday\"", app.Get(c, "/Teacher/getAnnouncments?classId=hc1").Body);

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Web;
+using EAD_Project.Utils;
 
 namespace EAD_Project.Models
 {
@@ -66,6 +67,8 @@ namespace EAD_Project.Models
             var fileName = System.IO.Path.GetFileName(file.FileName);
             var tchrId = Request["tchrId"];
             var classId = Request["classId"];
+            if (!App_Utils.isDocument(fileName))
+                return ("/Teacher/TeacherHome/?userName=" + tchrId + "&classId=" + classId);
             MyClassEntities connection = new MyClassEntities();
             Models.Lecture lec = new Models.Lecture();
             lec.Name = fileName;

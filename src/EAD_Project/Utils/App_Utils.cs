@@ -58,5 +58,12 @@ namespace EAD_Project.Utils
             string ext = System.IO.Path.GetExtension(fileName).ToLower();
             return ext == ".png" || ext == ".jpg" || ext == ".jpeg" || ext == ".gif" || ext == ".bmp";
         }
+
+        public static bool isDocument(string fileName)
+        {
+            // Lectures are documents or images; nothing that the server would run is saved.
+            string ext = System.IO.Path.GetExtension(fileName).ToLower();
+            return isImage(fileName) || ext == ".pdf" || ext == ".txt" || ext == ".doc" || ext == ".docx" || ext == ".ppt" || ext == ".pptx";
+        }
     }
 }
