@@ -24,14 +24,15 @@ namespace EAD_Project.Tests
         }
 
         // Adds a doctor through Add/add and finds its id through Admin_search.
-        private int Add(HttpClient c, string name, string city, string spec, string area2, string image = null)
+        private int Add(HttpClient c, string name, string city, string spec, string area2, string image = null, string landing = "/Options")
         {
             var r = app.Post(c, "/Add/add", Form(image, "name", name, "phone_num", "0300", "specialization", spec,
                 "education", "MBBS", "city", city, "experience", "5", "category", "Male",
                 "area1", name + "Area", "fees1", "900", "days1", "Mon", "longitude", "74.3", "latitude", "31.5", "start_time1", "9", "end_time1", "5",
                 "area2", area2, "fees2", "500", "days2", "Tue", "longitude2", "1", "latitude2", "2", "start_time2", "1", "end_time2", "2",
                 "area3", "", "diseases", name + "Ill", "diseases2", "", "diseases3", ""));
-            Assert.Equal("/Options", r.Location);
+            Assert.Equal(landing, r.Location);
+            if (landing != "/Options") return 0;
             return int.Parse(Regex.Match(app.Get(c, "/Admin_search/Index?search=" + name).Body, @"/Edit/Index/(\d+)").Groups[1].Value);
         }
 
@@ -58,6 +59,9 @@ namespace EAD_Project.Tests
         {
             var c = app.Client();
             Assert.Contains("name=\"area3\"", app.Get(c, "/Add/Index").Body);
+            Add(c, "Evil", "Quetta", "Eyes", "", "evil.aspx", "/Add");
+            Assert.False(File.Exists(Path.Combine(app.AppDir, "images", "evil.aspx")));
+            Assert.DoesNotContain("Evil", app.Get(c, "/Admin_search/Index?search=Evil").Body);
             int id = Add(c, "Addy", "Quetta", "Eyes", "", "addy.png");
             var edit = app.Get(c, "/Edit/Index/" + id).Body;
             Assert.Contains("value=\"AddyArea\"", edit);

@@ -117,6 +117,8 @@ namespace EAD_Project.Controllers
                 string fileName = System.IO.Path.GetFileName(file.FileName);
                 if (fileName == "")
                     break;
+                if (!App_Utils.isImage(fileName))
+                    return RedirectToAction("index");
 
                 file.SaveAs(Server.MapPath("~\\images\\" + fileName));
 
@@ -149,6 +151,12 @@ namespace EAD_Project.Controllers
             }
             else
                 return RedirectToAction("index");
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            db.Dispose();
+            base.Dispose(disposing);
         }
     }
 }

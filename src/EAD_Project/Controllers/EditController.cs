@@ -81,6 +81,8 @@ namespace EAD_Project.Controllers
                 string fileName = System.IO.Path.GetFileName(file.FileName);
                 if (fileName == "")
                     break;
+                if (!App_Utils.isImage(fileName))
+                    return RedirectToAction("Index", new { id });
                 file.SaveAs(Server.MapPath("~\\images\\" + fileName));
                 file.SaveAs(System.IO.Path.Combine(@"EAD_Project\images\", fileName));
                 d.image = fileName;
@@ -135,6 +137,12 @@ namespace EAD_Project.Controllers
 
 
             return RedirectToAction("index", "Options");
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            db.Dispose();
+            base.Dispose(disposing);
         }
     }
 }

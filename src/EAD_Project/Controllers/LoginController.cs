@@ -23,7 +23,7 @@ namespace EAD_Project.Controllers
             string pass = Request["password"];
             string email = Request["email"];
 
-            if (email == a.Username && email!="" && pass == a.Password && pass!="")
+            if (a != null && email == a.Username && email!="" && pass == a.Password && pass!="")
             {
                 return RedirectToAction("Index", "Options");
             }

@@ -82,7 +82,7 @@ namespace EAD_Project.Services
                 foreach (Model.Area area1 in areas)
                 {
                     var list = db.Doctors.Where(x => x.Doctor_id == area1.Doctor_id && x.Name == name).ToList();
-                    doctors = list;
+                    doctors.AddRange(list);
                 }
             }
 
@@ -93,7 +93,7 @@ namespace EAD_Project.Services
                 foreach (Model.Area area1 in areas)
                 {
                     var list = db.Doctors.Where(x => x.Doctor_id == area1.Doctor_id && x.Specialty == speciality).ToList();
-                    doctors = list;
+                    doctors.AddRange(list);
                 }
             }
 
@@ -105,7 +105,7 @@ namespace EAD_Project.Services
                 foreach (Model.Disease disease1 in dis)
                 {
                     var list = db.Doctors.Where(x => x.Doctor_id == disease1.Doctor_id && x.Name == name).ToList();
-                    doctors = list;
+                    doctors.AddRange(list);
                 }
             }
 
@@ -123,7 +123,7 @@ namespace EAD_Project.Services
                 foreach (Model.Disease disease1 in dis)
                 {
                     var list = db.Doctors.Where(x => x.Doctor_id == disease1.Doctor_id && x.Specialty == speciality).ToList();
-                    doctors = list;
+                    doctors.AddRange(list);
                 }
             }
 
@@ -134,7 +134,7 @@ namespace EAD_Project.Services
                 foreach (Model.Disease disease1 in dis)
                 {
                     var list = db.Doctors.Where(x => x.Doctor_id == disease1.Doctor_id && x.Name==name && x.Specialty==speciality).ToList();
-                    doctors = list;
+                    doctors.AddRange(list);
                 }
             }
 
@@ -145,7 +145,7 @@ namespace EAD_Project.Services
                 foreach (Model.Area area1 in areas)
                 {
                     var list = db.Doctors.Where(x => x.Doctor_id == area1.Doctor_id && x.Specialty == speciality && x.Name == name).ToList();
-                    doctors = list;
+                    doctors.AddRange(list);
                 }
             }
 
@@ -159,11 +159,11 @@ namespace EAD_Project.Services
                 List<Model.Disease> dis = db.Diseases.Where(x => x.Disease_name == disease).ToList();
                 foreach (Model.Area area1 in areas)
                 {
-                    listDoctors2 = db.Doctors.Where(x => x.Doctor_id == area1.Doctor_id).ToList();
+                    listDoctors2.AddRange(db.Doctors.Where(x => x.Doctor_id == area1.Doctor_id).ToList());
                 }
                 foreach (Model.Disease disease1 in dis)
                 {
-                    listDoctors2 = db.Doctors.Where(x => x.Doctor_id == disease1.Doctor_id).ToList();
+                    listDoctors3.AddRange(db.Doctors.Where(x => x.Doctor_id == disease1.Doctor_id).ToList());
                 }
                 listDoctors1.AddRange(listDoctors2);
                 listDoctors1.AddRange(listDoctors3);
@@ -181,11 +181,11 @@ namespace EAD_Project.Services
                
                 foreach (Model.Area area1 in areas)
                 {
-                    listDoctors2 = db.Doctors.Where(x => x.Doctor_id == area1.Doctor_id && x.Name == name).ToList();
+                    listDoctors2.AddRange(db.Doctors.Where(x => x.Doctor_id == area1.Doctor_id && x.Name == name).ToList());
                 }
                 foreach (Model.Disease disease1 in dis)
                 {
-                    listDoctors2 = db.Doctors.Where(x => x.Doctor_id == disease1.Doctor_id && x.Name == name).ToList();
+                    listDoctors3.AddRange(db.Doctors.Where(x => x.Doctor_id == disease1.Doctor_id && x.Name == name).ToList());
                 }
              
                 listDoctors1.AddRange(listDoctors2);
@@ -203,11 +203,11 @@ namespace EAD_Project.Services
                 List<Model.Disease> dis = db.Diseases.Where(x => x.Disease_name == disease).ToList();
                 foreach (Model.Area area1 in areas)
                 {
-                    listDoctors2 = db.Doctors.Where(x => x.Doctor_id == area1.Doctor_id && x.Specialty == speciality).ToList();
+                    listDoctors2.AddRange(db.Doctors.Where(x => x.Doctor_id == area1.Doctor_id && x.Specialty == speciality).ToList());
                 }
                 foreach (Model.Disease disease1 in dis)
                 {
-                    listDoctors2 = db.Doctors.Where(x => x.Doctor_id == disease1.Doctor_id && x.Specialty == speciality).ToList();
+                    listDoctors3.AddRange(db.Doctors.Where(x => x.Doctor_id == disease1.Doctor_id && x.Specialty == speciality).ToList());
                 }
                 listDoctors1.AddRange(listDoctors2);
                 listDoctors1.AddRange(listDoctors3);
@@ -223,11 +223,11 @@ namespace EAD_Project.Services
                 List<Model.Disease> dis = db.Diseases.Where(x => x.Disease_name == disease).ToList();
                 foreach (Model.Area area1 in areas)
                 {
-                    listDoc1 = db.Doctors.Where(x => x.Doctor_id == area1.Doctor_id && x.Specialty==speciality && x.Name == name).ToList();
+                    listDoc1.AddRange(db.Doctors.Where(x => x.Doctor_id == area1.Doctor_id && x.Specialty==speciality && x.Name == name).ToList());
                 }
                 foreach (Model.Disease disease1 in dis)
                 {
-                    listDoc1 = db.Doctors.Where(x => x.Doctor_id == disease1.Doctor_id && x.Specialty == speciality && x.Name == name).ToList();
+                    listDoc2.AddRange(db.Doctors.Where(x => x.Doctor_id == disease1.Doctor_id && x.Specialty == speciality && x.Name == name).ToList());
                 }
 
                 listAllDoctors.AddRange(listDoc1);
