@@ -163,7 +163,7 @@ namespace EAD_Project.Tests
             var admin = Admin();
             var cid = AddCar(admin, NewName(), "");
             Assert.Equal("false", app.Post(Customer(NewName()), "/Admin/SaveUpdate", "id", cid, "power", "1").Body);
-            Assert.Equal("true", app.Post(admin, "/Admin/SaveUpdate", "id", cid, "make", "", "power", "2000").Body);
+            Assert.Equal("true", app.Post(admin, "/Admin/SaveUpdate", "id", cid, "make", "", "model", "", "year", "", "power", "2000", "price", "").Body);
             var car = app.Get(admin, "/Admin/getCars?u=" + cid).Body;
             Assert.Contains("\"make\":\"Honda\"", car);
             Assert.Contains("\"power\":\"2000\"", car);

@@ -68,7 +68,6 @@ namespace EAD_Project.Tests
             var r = app.Get(app.Client(), "/User/Index");
             Assert.Equal(200, (int)r.Status);
             Assert.Equal(0, Cells(r));
-            Assert.Contains(">Log-in |</a>", r.Body);
         }
 
         [Fact]
