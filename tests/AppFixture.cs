@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
@@ -89,6 +90,12 @@ namespace EAD_Project.Tests
         public Reply Post(HttpClient client, string url, MultipartFormDataContent content)
         {
             return new Reply(client.PostAsync(url, content).Result);
+        }
+
+        /// <summary>The anti-forgery token of the form on a page.</summary>
+        public string Token(HttpClient client, string page)
+        {
+            return Regex.Match(Get(client, page).Body, "__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
         }
 
         /// <summary>Runs SQL on a database of the copy and answers what sqlite3 prints.</summary>

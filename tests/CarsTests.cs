@@ -23,21 +23,16 @@ namespace EAD_Project.Tests
             return "c" + Guid.NewGuid().ToString("N").Substring(0, 10);
         }
 
-        private string Token(HttpClient c)
-        {
-            return Regex.Match(app.Get(c, "/Home/SignUp").Body, "__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
-        }
-
         private Reply SignUp(HttpClient c, string name, string country = "PK")
         {
-            return app.Post(c, "/Home/save", "__RequestVerificationToken", Token(c), "name", name, "pass", "pw",
+            return app.Post(c, "/Home/save", "__RequestVerificationToken", app.Token(c, "/Home/SignUp"), "name", name, "pass", "pw",
                 "phone", "0300", "email", "e@x.pk", "city", "Lahore", "country", country);
         }
 
         private Reply LogIn(HttpClient c, string name, string pass)
         {
             app.Get(c, "/Home/Index");
-            return app.Post(c, "/Home/verify", "__RequestVerificationToken", Token(c), "Name", name, "password", pass);
+            return app.Post(c, "/Home/verify", "__RequestVerificationToken", app.Token(c, "/Home/SignUp"), "Name", name, "password", pass);
         }
 
         private HttpClient Customer(string name)

@@ -47,7 +47,7 @@ namespace EAD_Project.Tests
         {
             admin = admin ?? Admin();
             var form = new MultipartFormDataContent();
-            form.Add(new StringContent(Regex.Match(app.Get(admin, "/Mobile/uploadMobile").Body, "__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value), "__RequestVerificationToken");
+            form.Add(new StringContent(app.Token(admin, "/Mobile/uploadMobile")), "__RequestVerificationToken");
             foreach (var f in new[] { "OS", "Memory", "Colour", "Browser", "Processor", "RingTone" }) form.Add(new StringContent("x"), f);
             form.Add(new StringContent(company), "CompanyName");
             form.Add(new StringContent(model), "Model");

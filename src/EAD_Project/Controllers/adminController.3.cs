@@ -45,12 +45,10 @@ namespace EAD_Project.Controllers
             }
             var img = Request.Files[0];
             c.image = System.IO.Path.GetFileName(img.FileName);
-            if (c.image != "" && !App_Utils.isImage(c.image))
-            {
-                return RedirectToAction("AddCar");
-            }
             if (c.image != "")
             {
+                if (!App_Utils.isImage(c.image))
+                    return RedirectToAction("AddCar");
                 // specifying where you wanna save that image
                 string path = System.IO.Path.Combine(
                                        Server.MapPath("~/images/"), c.image);
@@ -82,12 +80,10 @@ namespace EAD_Project.Controllers
             }
             HttpPostedFileBase postedFile = Request.Files[0];
             string fileName = System.IO.Path.GetFileName(postedFile.FileName);
-            if (fileName != "" && !App_Utils.isImage(fileName))
-            {
-                return RedirectToAction("AddBanner");
-            }
             if (fileName != "")
             {
+                if (!App_Utils.isImage(fileName))
+                    return RedirectToAction("AddBanner");
                 string path = System.IO.Path.Combine(Server.MapPath("~/images/"), fileName);
                 postedFile.SaveAs(path);
             }
