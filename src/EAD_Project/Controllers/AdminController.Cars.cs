@@ -68,8 +68,8 @@ namespace EAD_Project.Controllers
         public JsonResult getModel()
         {            
             int uid =Int32.Parse( Request["u"]);            
-            List<model> name = adal.getModel(uid);            
-            return Json(name, JsonRequestBehavior.AllowGet);
+            List<model> models = adal.getModel(uid);            
+            return Json(models, JsonRequestBehavior.AllowGet);
         }
 
         [HttpPost]
@@ -175,10 +175,9 @@ namespace EAD_Project.Controllers
             {
                 return RedirectToAction("Index", "Home");
             }
-            var msg = db.messages.Select(x => x);
-            List<message> ff = msg.ToList();
+            List<message> messages = db.messages.ToList();
 
-            return View(ff);
+            return View(messages);
         }
 
         public JsonResult saveOffer() {

@@ -45,8 +45,8 @@ namespace EAD_Project.Controllers
 
         public ActionResult SearchACar()
         {
-            string make = Request["model"];
-            List<car> cars = udal.getCar(make);
+            string modelName = Request["model"];
+            List<car> cars = udal.getCar(modelName);
 
             return Json(cars, JsonRequestBehavior.AllowGet);
         }
@@ -62,8 +62,8 @@ namespace EAD_Project.Controllers
         public JsonResult getModel()
         {
             int uid = Int32.Parse(Request["u"]);
-            List<model> name = udal.getModel(uid);
-            return Json(name, JsonRequestBehavior.AllowGet);
+            List<model> models = udal.getModel(uid);
+            return Json(models, JsonRequestBehavior.AllowGet);
         }
 
 

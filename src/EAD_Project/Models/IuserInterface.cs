@@ -13,7 +13,7 @@ namespace Ead_Project.Models
         void CancelBooking(int uid, int cid);
         bool saveBooking(int cid, int uid);
         int getUser(string name, string pass);
-        List<car> getCar(string make);
+        List<car> getCar(string modelName);
         List<car> getBookings(int uid);
         specialOffer getOffer();
         car getACar(int cid);

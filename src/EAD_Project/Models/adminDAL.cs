@@ -16,40 +16,27 @@ namespace Ead_Project.Models
 
         public List<model> getModel(int id)
         {
-           List<model> m = new List<model>();
-            var exe1 = db.models.Where(x => x.makeID.Equals(id));
-            
-            m = exe1.ToList();
-            return m;
+            return db.models.Where(x => x.makeID.Equals(id)).ToList();
         }
 
         public user getUsers(int uid)
         {
-            var user = db.users.First(x => x.Id == uid);
-            return user;
+            return db.users.First(x => x.Id == uid);
         }
 
         public List<booking> getBookings()
         {
-            List<booking> b;
-            var exe2 = db.bookings.Select(x => x);
-            b = exe2.ToList();
-            return b;
+            return db.bookings.ToList();
         }
 
         public car getCars(int cid)
         {
-            var exe3 = db.cars.First(x => x.Id == cid);
-
-            return exe3;
+            return db.cars.First(x => x.Id == cid);
         }
 
         public List<user> getAllUsers()
         {
-            List<user> users;
-            var exe = db.users.Select(x => x);
-            users = exe.ToList(); 
-            return users;
+            return db.users.ToList();
         }
 
         public void saveOffer(string msg)

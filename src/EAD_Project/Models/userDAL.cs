@@ -10,9 +10,9 @@ namespace Ead_Project.Models
         Database1Entities db = new Database1Entities();
         public bool verify(string name)
         {
-             var exe = db.users.Where(x => x.Name.Equals(name)).Count();
+             int count = db.users.Where(x => x.Name.Equals(name)).Count();
 
-            if (exe == 0)
+            if (count == 0)
             {
                 return true; // 0 shows that this name doesn't exit in db
             }
@@ -29,48 +29,33 @@ namespace Ead_Project.Models
         public List<car> getBookings(int uid)
         {
 
-            var book = db.bookings.Where(x => x.userID == uid);
-            
-            List<booking> b = book.ToList();
-            List<car> c = new List<car>();
-            car car;
-            foreach (booking book1 in b) { 
-              car =  db.cars.First(x => x.Id == book1.carID);
-                c.Add(car);
+            List<booking> bookings = db.bookings.Where(x => x.userID == uid).ToList();
+            List<car> cars = new List<car>();
+            foreach (booking book in bookings) { 
+                cars.Add(db.cars.First(x => x.Id == book.carID));
             }
 
-            return c;
+            return cars;
             
         } 
 
         public void CancelBooking(int uid,int cid) {
-            var car = db.bookings.First(x => x.carID == cid && x.userID == uid);
+            var booking = db.bookings.First(x => x.carID == cid && x.userID == uid);
                 var user = db.users.First(x => x.Id == uid);
                 user.bookings = user.bookings - 1;
-                db.bookings.Remove(car);              
+                db.bookings.Remove(booking);              
                 db.SaveChanges();
 
         }
 
-        public List<car> getCar(string make)
+        public List<car> getCar(string modelName)
         {
-            List<car> cars = new List<car>();
-            var exe = db.cars.Where(x => x.model.Equals(make)); 
-                        
-                cars = exe.ToList();
-            
-            return cars;
+            return db.cars.Where(x => x.model.Equals(modelName)).ToList();
         }
 
         public List<car> getAllCar()
         {
-
-                List<car> cars; 
-                var exe = db.cars.Select(x => x);
-
-                cars = exe.ToList();
-
-            return cars;
+            return db.cars.ToList();
         }
 
         public bool saveBooking(int cid,int uid)
@@ -91,44 +76,34 @@ namespace Ead_Project.Models
 
         public car getACar(int cid)
         {
-            var exe = db.cars.First(x => x.Id.Equals(cid));
-
-            return exe;
+            return db.cars.First(x => x.Id.Equals(cid));
         }
 
         public void deleteCar(int cid)
         {
-            var exe = db.cars.First(x => x.Id.Equals(cid));
-            db.cars.Remove(exe);
+            var car = db.cars.First(x => x.Id.Equals(cid));
+            db.cars.Remove(car);
             db.SaveChanges();
         }
 
         public int getUser(string name, string pass)
         {
-                var exe = db.users.Where(x => x.Name.Equals(name) && x.password.Equals(pass));
-                foreach (user user in exe)
+                var users = db.users.Where(x => x.Name.Equals(name) && x.password.Equals(pass));
+                foreach (user user in users)
                 {
-                    int uid = user.Id;
-                    return uid;
+                    return user.Id;
                 }
                 return 0;
         }
 
         public int LoginVerify(string name, string pass)
         {
-            var exe = db.users.Where(x => x.Name.Equals(name) && x.password.Equals(pass)).Count();
-
-                return exe;
+            return db.users.Where(x => x.Name.Equals(name) && x.password.Equals(pass)).Count();
         }
 
         public List<model> getModel(int id)
         {
-            List<model> m = new List<model>();
-            var exe1 = db.models.Where(x => x.makeID.Equals(id));
-
-            m = exe1.ToList();
-
-            return m;
+            return db.models.Where(x => x.makeID.Equals(id)).ToList();
         }
 
         public void saveMsg(int uid, string msg) {
@@ -139,8 +114,7 @@ namespace Ead_Project.Models
             db.SaveChanges();
         }
         public specialOffer getOffer() {
-           var s = db.specialOffers.OrderByDescending(x => x.Id).FirstOrDefault();
-            return s;
+            return db.specialOffers.OrderByDescending(x => x.Id).FirstOrDefault();
         }
 
 
