@@ -33,9 +33,6 @@ namespace Ead_Project.Controllers
                     Name = name1
                 });
 
-                var s = new String[m.Count];
-
-
                 foreach (var k in m)
                 {
                     MoviePartial x = new MoviePartial();
@@ -106,11 +103,7 @@ namespace Ead_Project.Controllers
 
             List<Movie1> list = repo.FindMovie(m);
             int i = 0;
-            var c = list.Count;
-
-
-
-            var s = new String[c];
+            var s = new String[list.Count];
 
 
             foreach (var k in list)
@@ -122,7 +115,7 @@ namespace Ead_Project.Controllers
                 i++;
 
             }
-            return Json((s), JsonRequestBehavior.AllowGet);
+            return Json(s, JsonRequestBehavior.AllowGet);
         }
        
 
@@ -130,7 +123,6 @@ namespace Ead_Project.Controllers
 
         public JsonResult validate1(string name)
         {
-            var val = Request["Name"];
             List<User1> user = repo.FindUser(new User1
             { UserName = name });
             bool flag = false;
@@ -189,9 +181,6 @@ namespace Ead_Project.Controllers
         {
             string message = "";
 
-            var uname = UserName;
-            var pass = Password;
-
             //Check if empty3
             if (UserName == "" && Password == "")
             {
@@ -207,7 +196,7 @@ namespace Ead_Project.Controllers
             }
             else
             {
-                if (repo.CheckLogin(new User1 { UserName = uname, Password = pass }).Count == 0)
+                if (repo.CheckLogin(new User1 { UserName = UserName, Password = Password }).Count == 0)
                 { message = "0"; }
                 else
                 {
@@ -215,7 +204,7 @@ namespace Ead_Project.Controllers
                     message = "-1";
 
                 }
-                if (uname == WebConfigurationManager.AppSettings["FilmAdminName"] && pass == WebConfigurationManager.AppSettings["FilmAdminPassword"])
+                if (UserName == WebConfigurationManager.AppSettings["FilmAdminName"] && Password == WebConfigurationManager.AppSettings["FilmAdminPassword"])
                 {
                     Session["UserName"] = "2";
                     message = "-2";

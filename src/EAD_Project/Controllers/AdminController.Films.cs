@@ -35,18 +35,16 @@ namespace EAD_Project.Controllers
         }
         public ActionResult Graphs_1()
         {
-            List<int> list = new List<int>();
-            list = repo.checkGraphs();
-            double sum = double.Parse(list[0]+"") + double.Parse(list[1]+"") + double.Parse(list[2]+"");
+            List<int> list = repo.checkGraphs();
+            double sum = list[0] + list[1] + list[2];
             if (sum == 0)
             {
                 ViewBag.h = ViewBag.a = ViewBag.anim = "0";
                 return View();
             }
-            double h = (double.Parse(list[0] + "") / sum * 1 * 360);
-            double a = (double.Parse(list[1] + "") / sum * 1 * 360);
-            double anim = (double.Parse(list[2] + "") / sum * 1 * 360);
-            sum = h + a +anim;
+            double h = list[0] / sum * 360;
+            double a = list[1] / sum * 360;
+            double anim = list[2] / sum * 360;
             int h1 = Convert.ToInt16(h);
             int a1 = Convert.ToInt16(a);
             int anim1 = Convert.ToInt16(anim);

@@ -41,7 +41,6 @@ namespace Ead_Project.Models
 
         public void AddUser(User1 u)
         {
-            String name = u.Name;
             Database1Entities3 p = new Database1Entities3();
             p.User1.Add(u);
             p.SaveChanges();
@@ -51,10 +50,9 @@ namespace Ead_Project.Models
         {
             List<Movie1> res = new List<Movie1>();
             Database1Entities3 p = new Database1Entities3();
-            String name = m.Name;
-            List<Movie1> v = ((from u in p.Movie1
+            List<Movie1> v = (from u in p.Movie1
                                where u.Name.StartsWith(m.Name)
-                               select u)).ToList<Movie1>();
+                               select u).ToList<Movie1>();
             foreach (var x in v)
             {
                 res.Add(x);

@@ -11,9 +11,7 @@ namespace Ead_Project.Models
     {
         public List<Movie1> MoviesAll()
         {
-            var v = (from k in new Database1Entities3().Movie1
-                     select k).ToList<Movie1>();
-            return v;
+            return new Database1Entities3().Movie1.ToList();
         }
 
         public List<User1> CheckLogin(User1 u)
@@ -50,7 +48,6 @@ namespace Ead_Project.Models
 
         public void AddUser(User1 u)
         {
-            String name = u.Name;
             Database1Entities3 p = new Database1Entities3();
             p.User1.Add(u);
             p.SaveChanges();
@@ -60,10 +57,9 @@ namespace Ead_Project.Models
         {
             List<Movie1> res = new List<Movie1>();
             Database1Entities3 p = new Database1Entities3();
-            String name = m.Name;
-            List<Movie1> v = ((from u in p.Movie1
+            List<Movie1> v = (from u in p.Movie1
                          where u.Name.StartsWith(m.Name)
-                         select u)).ToList<Movie1>();
+                         select u).ToList<Movie1>();
             foreach(var x in v)
             {
                 res.Add(x);
@@ -109,7 +105,6 @@ namespace Ead_Project.Models
         public Boolean CheckAvailability(Movie1 m)
         {
             Database1Entities3 p = new Database1Entities3();
-            String name = m.Name;
             foreach(var x in  (from u in p.Movie1
                                where u.Name == m.Name
                                select u))
@@ -123,7 +118,7 @@ namespace Ead_Project.Models
             List<int> res = new List<int>();
             int horror = 0;
             int action = 0;
-            int an = 0; ;
+            int animated = 0;
             foreach (var x in (from u in new Database1Entities3().Movie1
                                select u))
             {
@@ -138,12 +133,12 @@ namespace Ead_Project.Models
                 }
                 if (x.MovieType == "Animated" || x.MovieType == "animated")
                 {
-                    an++;
+                    animated++;
                 }
             }
             res.Add(horror);
             res.Add(action);
-            res.Add(an);
+            res.Add(animated);
             return res;
         }
     }
