@@ -13,8 +13,7 @@ namespace EAD_Project.Controllers
         {
             var entities = new Database1Entities4();
 
-            List<Question> list = new List<Question>();
-            list = entities.Questions.ToList<Question>();
+            List<Question> list = entities.Questions.ToList();
 
             ViewBag.list = list;
 
@@ -24,9 +23,6 @@ namespace EAD_Project.Controllers
 
         public JsonResult CheckUserName()
         {
-            string name = Request["UserName"];
-
-
             return Json(true, JsonRequestBehavior.AllowGet);
         }
         public ViewResult quesans()
@@ -39,10 +35,9 @@ namespace EAD_Project.Controllers
             string name = "demo_user";
             var entities = new Database1Entities4();
 
-            List<Question> list2 = new List<Question>();
-            list2 = entities.Questions.Where(x => x.Username.Equals(name)).ToList<Question>();
+            List<Question> list = entities.Questions.Where(x => x.Username.Equals(name)).ToList();
 
-            ViewBag.list = list2;
+            ViewBag.list = list;
 
 
 

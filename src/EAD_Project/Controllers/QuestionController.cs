@@ -33,12 +33,12 @@ namespace Ead_project.Controllers
         }
         public ActionResult quest_add()
         {
-            string quesstion = Request["quest"];
-            string catag = Request["catag"];
+            string question = Request["quest"];
+            string category = Request["catag"];
             string username = Request["User"];
             Question q = new Question();
-            q.Question1 = quesstion;
-            q.Catagory = catag;
+            q.Question1 = question;
+            q.Catagory = category;
             q.Username = username;
             res.save_ques(q);
             return RedirectToAction("Login", "Home");

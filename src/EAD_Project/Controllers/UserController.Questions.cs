@@ -29,9 +29,8 @@ namespace EAD_Project.Controllers
 
         public JsonResult checking_user()
         {
-            bool exist;
             string name = Request["UserName"];
-            exist = res.check_user(name);
+            bool exist = res.check_user(name);
 
 
             return Json(exist, JsonRequestBehavior.AllowGet);

@@ -38,10 +38,9 @@ namespace Ead_project.Models
 
 
 
-                List<User> user = new List<User>();
-                user.Add(db.Users.Find(s));
+                User user = db.Users.Find(s);
 
-                if (user[0] == null)
+                if (user == null)
                 {
                     return false;
                 }
