@@ -46,7 +46,7 @@ namespace EAD_Project.Controllers
                 if (!App_Utils.isImage(fileName))
                     return Redirect("~/Admin/AddMobile");
                 var path = Path.Combine(Server.MapPath("~/images/"), fileName);
-                m.Path = "../images/" + fileName.ToString();
+                m.Path = "../images/" + fileName;
                 file.SaveAs(path);
 
 
@@ -126,7 +126,7 @@ namespace EAD_Project.Controllers
                 if (!App_Utils.isImage(fileName))
                     return Redirect("~/Admin/up");
                 var path = Path.Combine(Server.MapPath("~/images/"), fileName);
-                p.Path = "../images/" + fileName.ToString();
+                p.Path = "../images/" + fileName;
                 file.SaveAs(path);
 
 

@@ -134,7 +134,7 @@ namespace EAD_Project.Controllers
                 if (!App_Utils.isImage(fileName))
                     return Redirect("~/Mobile/uploadMobile");
                 var path = Path.Combine(Server.MapPath("~/images/"), fileName);
-                m.Path = "../images/" + fileName.ToString();
+                m.Path = "../images/" + fileName;
                 file.SaveAs(path);
 
 

@@ -10,7 +10,7 @@ namespace EAD_Project.Controllers
 {
     public partial class UserController : Controller
     {
-        IUser u;
+        IUser accounts;
         // GET: User
         public ActionResult Index()
         {
@@ -40,9 +40,9 @@ namespace EAD_Project.Controllers
             }
             return View(m);
         }
-        public UserController(IUser u, Ead_project.Models.IuserRes res, Ead_Project.Models.IuserInterface obj)
+        public UserController(IUser accounts, Ead_project.Models.IuserRes res, Ead_Project.Models.IuserInterface obj)
         {
-            this.u = u;
+            this.accounts = accounts;
             this.res = res;
             udal = obj;
         }
@@ -63,12 +63,12 @@ namespace EAD_Project.Controllers
             l.Email = Request["email"];
             l.Password = Request["pwd"];
             l.Type = " ";
-            u.save(l);
+            accounts.save(l);
             return Redirect("~/Home/Index");
         }
         public ActionResult login(Login lg)
         {
-            List<Login> list = u.login();
+            List<Login> list = accounts.login();
             bool result = false;
             foreach(var x in list)
             {

@@ -20,14 +20,13 @@ namespace EAD_Project.Models
             }
 
         }
-        public System.Collections.Generic.List<Mobile> newProduct()
+        public List<Mobile> newProduct()
         {
             using(var db=new Database1Entities2())
             {
                 // Matches Status exactly against lowercase "new"; other casing or padding is
                 // excluded. Materialized before the context is disposed.
-                List<Mobile>lis = (db.Mobiles.Where(x=>x.Status=="new")).ToList<Mobile>();
-                return lis;
+                return db.Mobiles.Where(x=>x.Status=="new").ToList();
             }
         }
     }

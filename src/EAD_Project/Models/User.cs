@@ -22,10 +22,8 @@ namespace EAD_Project.Models
         {
             using (var db = new Database1Entities2())
             {
-                List<Login> li = new List<Login>();
                 // Loads every account into memory for sign-in checks.
-                li = db.Logins.ToList<Login>();
-                return li;
+                return db.Logins.ToList();
             }
         }
     }
