@@ -11,12 +11,12 @@ namespace EAD_project.Controllers
     {
         //
         // GET: /Customer/
-        Icustomer c;
+        Icustomer customer;
         Database2Entities4 db = new Database2Entities4();
         public CustomerController(Icustomer obj)
 
         {
-            c = obj;
+            customer = obj;
 
         }
         public ActionResult Index()
@@ -52,7 +52,7 @@ namespace EAD_project.Controllers
             string name = Request["us"];
 
            
-          List<product> plist = c.searchAjax(name);
+          List<product> plist = customer.searchAjax(name);
            return Json(plist, JsonRequestBehavior.AllowGet);
         }
 
@@ -63,7 +63,7 @@ namespace EAD_project.Controllers
             obj.product = Request["pn"];
             obj.price = Int32.Parse(Request["p"]);
             obj.quantity = 1;
-            c.addCart(obj);
+            customer.addCart(obj);
             return Json(obj.product, JsonRequestBehavior.AllowGet);
 
         }

@@ -10,11 +10,11 @@ namespace EAD_project.Controllers
     public class ManagerController : Controller
     {
         // GET: Manager
-        IManager m;
+        IManager manager;
         Database2Entities4 db = new Database2Entities4();
-        public ManagerController(IManager o)
+        public ManagerController(IManager manager)
         {
-            m = o;
+            this.manager = manager;
         }
         public ActionResult Index()
         {
@@ -40,28 +40,28 @@ namespace EAD_project.Controllers
             {
 
 
-                var tmp = Request.Files[i];
-                string fileName = Path.GetFileName(tmp.FileName);
+                var file = Request.Files[i];
+                string fileName = Path.GetFileName(file.FileName);
                 if (!App_Utils.isImage(fileName))
                     return RedirectToAction("Addproduct1");
-                tmp.SaveAs(Server.MapPath("~\\Files\\" + fileName));
+                file.SaveAs(Server.MapPath("~\\Files\\" + fileName));
                 obj.image = fileName;
 
 
             }
 
-            m.addProduct(obj);
+            manager.addProduct(obj);
             return View("manager1");
         }
         public ActionResult changeproduct(string name)
         {
-            product p = m.getObject(name);
+            product p = manager.getObject(name);
             return View(p);
         }
         [HttpPost]
         public ActionResult update(string name)
         {   
-            string f="";
+            string image="";
             string brand = Request["brand"];
             int price = Int32.Parse(Request["price"]);
             int quantity = Int32.Parse(Request["quantity"]);
@@ -69,16 +69,16 @@ namespace EAD_project.Controllers
             {
 
 
-                var tmp = Request.Files[i];
-                string fileName = Path.GetFileName(tmp.FileName);
+                var file = Request.Files[i];
+                string fileName = Path.GetFileName(file.FileName);
                 if (!App_Utils.isImage(fileName))
                     return RedirectToAction("changeproduct", new { name });
-                tmp.SaveAs(Server.MapPath("~\\Files\\" + fileName));
-                  f = fileName;
+                file.SaveAs(Server.MapPath("~\\Files\\" + fileName));
+                  image = fileName;
                 
 
             }
-            m.update(name, brand, price, quantity,f);
+            manager.update(name, brand, price, quantity,image);
 
             return View("manager1");
         }
@@ -89,7 +89,7 @@ namespace EAD_project.Controllers
 
         public ActionResult remove(string name)
         {
-            product p = m.getObject(name);
+            product p = manager.getObject(name);
 
             return View(p);
         }
@@ -97,7 +97,7 @@ namespace EAD_project.Controllers
         [HttpPost]
         public ActionResult delete(string name)
         {
-            m.delete(name);
+            manager.delete(name);
             return View("manager1");
         }
     }
