@@ -17,8 +17,6 @@ namespace EAD_Project.Controllers
         {
             if (Session["adminId"] != null && Session["adminName"] != null)
             {
-                string id = Session["adminId"].ToString();
-
                 int total_female_teacher = ctx.teachers.Count(x => x.gender == "female");
                 int total_male_teacher = ctx.teachers.Count(x => x.gender == "male");
                 int total_female_student = ctx.students.Count(x => x.gender == "female");
@@ -252,7 +250,7 @@ namespace EAD_Project.Controllers
         {
             if (Session["adminId"] != null && Session["adminName"] != null)
             {
-                Message message = (ctx.Messages.ToList()).Where(x => x.receiver == "feedback").LastOrDefault();
+                Message message = ctx.Messages.ToList().Where(x => x.receiver == "feedback").LastOrDefault();
                 ViewBag.message = message == null ? null : message.messageContent;
                 return View(message);
             }

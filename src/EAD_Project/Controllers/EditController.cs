@@ -25,31 +25,29 @@ namespace EAD_Project.Controllers
         public ActionResult update(int id)
         {
 
-            List < Area > l= new List<Area>();
-           l = db.Areas.Where(x => x.Doctor_id == id).ToList();
+            List<Area> areas = db.Areas.Where(x => x.Doctor_id == id).ToList();
             int i = 0;
   
-            for ( i = 0; i < l.Count; i++)
+            for ( i = 0; i < areas.Count; i++)
             {
-                l[i].Name = Request.Form["area" + (i+1)];
-                l[i].days = Request.Form["days" + (i + 1)];
-                l[i].Fees = Request.Form["fees" + (i + 1)];
-                l[i].logitude = float.Parse(Request["longitude" + (i + 1)]);
-                l[i].latitude = float.Parse(Request["latitude" + (i + 1)]);
-                l[i].Start_time = Request.Form["start_time" + (i + 1)];
-                l[i].End_time = Request.Form["end_time" + (i + 1)];
+                areas[i].Name = Request.Form["area" + (i+1)];
+                areas[i].days = Request.Form["days" + (i + 1)];
+                areas[i].Fees = Request.Form["fees" + (i + 1)];
+                areas[i].logitude = float.Parse(Request["longitude" + (i + 1)]);
+                areas[i].latitude = float.Parse(Request["latitude" + (i + 1)]);
+                areas[i].Start_time = Request.Form["start_time" + (i + 1)];
+                areas[i].End_time = Request.Form["end_time" + (i + 1)];
             }
 
-            List <Disease> m = new List<Disease>();
-            m = db.Diseases.Where(x => x.Doctor_id == id).ToList();
+            List<Disease> diseases = db.Diseases.Where(x => x.Doctor_id == id).ToList();
 
 
 
-            for (i = 0; i < m.Count; i++)
+            for (i = 0; i < diseases.Count; i++)
             {
                 
 
-                m[i].Disease_name = Request.Form["name" + (i + 1)];
+                diseases[i].Disease_name = Request.Form["name" + (i + 1)];
 
             }
 
@@ -60,10 +58,7 @@ namespace EAD_Project.Controllers
             string phone = Request["phone"];
             string city = Request["city"];
             string experience = Request["experience"];
-            string open = Request["open"];
-            string close = Request["close"];
             string specialization = Request["specialization"];
-            String img=Request["image"];
           
 
             d.City = city;

@@ -50,9 +50,9 @@ namespace EAD_Project.Controllers
         {
             MyClassEntities connection = new MyClassEntities();
             string classId = Request["classId"];
-            List<Models.Announcment> anuncmnts = connection.Classes.Find(classId).Announcments.ToList();
+            List<Models.Announcment> announcments = connection.Classes.Find(classId).Announcments.ToList();
             List<Models.Announcment> spes_an = new List<Models.Announcment>();
-            foreach (var a in anuncmnts)
+            foreach (var a in announcments)
             {
                 Models.Announcment temp = new Models.Announcment();
                 temp.Announment = a.Announment;
@@ -82,7 +82,7 @@ namespace EAD_Project.Controllers
         {
 
             string url = teacherRepository.classSave(Request);
-            return (Redirect(url));
+            return Redirect(url);
         }
 
 
@@ -90,21 +90,21 @@ namespace EAD_Project.Controllers
         public ActionResult UpLoadLec()
         {
             string url = teacherRepository.uploadLec(Request, Server);
-            return (Redirect(url));
+            return Redirect(url);
         }
         [HttpGet]
         public ActionResult Announcement()
         {
             string url = teacherRepository.announcment(Request);
-            return (Redirect(url));
+            return Redirect(url);
         }
         [HttpGet]
         public ActionResult editTeacherInfo()
         {
             Models.MyClassEntities db = new MyClassEntities();
-            Models.Teacher chr = db.Teachers.Find(Request["id"]);
-            chr.Name = Request["name"];
-            chr.Email = Request["email"];
+            Models.Teacher teacher = db.Teachers.Find(Request["id"]);
+            teacher.Name = Request["name"];
+            teacher.Email = Request["email"];
             db.SaveChanges();
             return Redirect("/Teacher/TeacherProfile/?id=" + Request["id"]);
         }

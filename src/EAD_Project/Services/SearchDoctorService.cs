@@ -112,8 +112,7 @@ namespace EAD_Project.Services
             //query for searching by Name and Speciality
             if (area == "" && speciality != "" && name != "" && disease == "")
             {
-                var list = db.Doctors.Where(x => x.Name == name && x.Specialty == speciality).ToList();
-                doctors = list;
+                doctors = db.Doctors.Where(x => x.Name == name && x.Specialty == speciality).ToList();
             }
 
             //query for searching by Speciality and Disease
@@ -258,7 +257,7 @@ namespace EAD_Project.Services
         private ApiResponse mapResponse(List<Doctor> doctors)
         {
             ApiResponse response = new ApiResponse();
-            List<DoctorLIstItem> listResonse = new List<DoctorLIstItem>();
+            List<DoctorLIstItem> listResponse = new List<DoctorLIstItem>();
             foreach (var item in doctors)
             {
                  DoctorLIstItem doctor = new DoctorLIstItem();
@@ -269,9 +268,9 @@ namespace EAD_Project.Services
                 // average of 0.
                 doctor.rating = doctorRatingsAverage(item.Doctor_id);
                 doctor.base64Image = item.image;
-                listResonse.Add(doctor);
+                listResponse.Add(doctor);
             }
-            response.data = listResonse;
+            response.data = listResponse;
             response.respCode = AppConstants.succesRespCode;
             response.respDesc = AppConstants.succesRespDesc;
             return response;
@@ -369,7 +368,7 @@ namespace EAD_Project.Services
         public float doctorRatingsAverage(int id)
         {
             //find the all raging for the doctor 
-            List<Rating> lidtRatings= db.Ratings.Where(x => x.Doctor_id == id).ToList();
+            List<Rating> listRatings= db.Ratings.Where(x => x.Doctor_id == id).ToList();
 
             //convert then into values 
             int att = 0;
@@ -377,7 +376,7 @@ namespace EAD_Project.Services
             // addition.
             int caring = 0;
             int conn = 0; int cour = 0; int know = 0; int pun = 0;
-            foreach (Rating item in lidtRatings)
+            foreach (Rating item in listRatings)
             {
                 att = (int)(att + item.Atitude);
                 caring = (int)(caring + item.Caring);
@@ -391,15 +390,14 @@ namespace EAD_Project.Services
             float resultcount= att + caring + conn + cour + know + pun;
 
             //find the execed value 
-            int count = lidtRatings.Count;
+            int count = listRatings.Count;
 
             // This guard is required. Without it, 0 / 0 in float would return NaN rather than
             // throwing, and the NaN would reach the response.
             if (count != 0)
             {
                 //return rating of the doctor
-                float resRating = resultcount / (count * 6);
-                return resRating;
+                return resultcount / (count * 6);
             }
             else
             {

@@ -41,15 +41,13 @@ namespace EAD_Project.Utils
             int checkedVal = -1;
             // TryParse accepts only values within Int32 range, so longer digit strings such as
             // "99999999999" return false; null also returns false.
-            bool bResult = int.TryParse(number, out checkedVal);
-            return bResult;
+            return int.TryParse(number, out checkedVal);
         }
 
         public static DateTime getCurrentUtcTime()
         {
             // UtcNow avoids local time zone and daylight saving shifts.
-            DateTime currUtc = DateTime.UtcNow;
-            return currUtc; 
+            return DateTime.UtcNow;
         }
 
         public static bool isImage(string fileName)
