@@ -66,7 +66,7 @@ namespace EAD_Project.App_Start
         /// <param name="kernel">The kernel.</param>
         private static void RegisterServices(IKernel kernel)
         {
-            kernel.Bind<IMobile>().To<Mobile1>();
+            kernel.Bind<IMobile>().To<MobileRepository>();
             kernel.Bind<IUser>().To<User>();
             kernel.Bind<IStudentRepository>().To<StudentRepository>();
             kernel.Bind<ITeacherRepository>().To<TeacherRepository>();

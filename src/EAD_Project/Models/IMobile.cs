@@ -4,7 +4,7 @@ using System.Web;
 namespace EAD_Project.Models
 {
     /// <summary>
-    /// Implemented by Mobile1; lets the shop's phone storage be swapped or injected.
+    /// Implemented by MobileRepository; lets the shop's phone storage be swapped or injected.
     /// </summary>
     public interface IMobile
     {

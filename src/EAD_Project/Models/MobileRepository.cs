@@ -8,7 +8,7 @@ namespace EAD_Project.Models
     /// Each call opens and disposes its own context, so returned entities are detached and lazy
     /// navigation access after return will fail.
     /// </summary>
-    public class Mobile1:IMobile
+    public class MobileRepository:IMobile
     {
         public void save(Mobile m)
         {
