@@ -73,15 +73,14 @@ namespace EAD_Project.Controllers
         {
             if (!(Session["name"] + "").Equals("Admin"))
                 return Redirect("~/User/newLogin");
-            Database1Entities2 db = dx;
             var name = Request["n"];
             var model = Request["m"];
-            var mn = db.Mobiles.Where(m => m.CompanyName.Equals(name) && m.Model.Equals(model)).FirstOrDefault();
+            var mn = dx.Mobiles.Where(m => m.CompanyName.Equals(name) && m.Model.Equals(model)).FirstOrDefault();
             if (mn != null)
             {
 
-                db.Mobiles.Remove(mn);
-                db.SaveChanges();
+                dx.Mobiles.Remove(mn);
+                dx.SaveChanges();
 
                 return Redirect("~/Admin/deleteMobile");
             }
@@ -93,10 +92,9 @@ namespace EAD_Project.Controllers
         public ActionResult updateMobile()
         {
 
-            Database1Entities2 db = dx;
             var name = Request["n"];
             var model = Request["m"];
-            var mn = db.Mobiles.Where(m => m.CompanyName.Equals(name) && m.Model.Equals(model)).FirstOrDefault();
+            var mn = dx.Mobiles.Where(m => m.CompanyName.Equals(name) && m.Model.Equals(model)).FirstOrDefault();
             if (mn == null)
             {
                 return HttpNotFound();
@@ -153,8 +151,7 @@ namespace EAD_Project.Controllers
             {
                 Session["name"] = " ";
             }
-            Database1Entities2 db = dx;
-            List<Mobile> list = db.Mobiles.ToList();
+            List<Mobile> list = dx.Mobiles.ToList();
             if (list.Count > 0)
             {
                 while (list.Count % 4 != 0)
