@@ -58,7 +58,7 @@ namespace EAD_Project.Models
             }
             url = "/Teacher/TeacherProfile/?id=" + teacherId + "&success=" + IsClassSuccessful;
 
-            return (url);
+            return url;
 
         }
         public string uploadLec(System.Web.HttpRequestBase Request, System.Web.HttpServerUtilityBase Server)
@@ -68,7 +68,7 @@ namespace EAD_Project.Models
             var tchrId = Request["tchrId"];
             var classId = Request["classId"];
             if (!App_Utils.isDocument(fileName))
-                return ("/Teacher/TeacherHome/?userName=" + tchrId + "&classId=" + classId);
+                return "/Teacher/TeacherHome/?userName=" + tchrId + "&classId=" + classId;
             MyClassEntities connection = new MyClassEntities();
             Models.Lecture lec = new Models.Lecture();
             lec.Name = fileName;
@@ -77,7 +77,7 @@ namespace EAD_Project.Models
             connection.Lectures.Add(lec);
             connection.SaveChanges();
             file.SaveAs(Server.MapPath(@"~//Files//" + fileName));
-            return ("/Teacher/TeacherHome/?userName=" + tchrId + "&classId=" + classId + "&path=" + lec.Path);
+            return "/Teacher/TeacherHome/?userName=" + tchrId + "&classId=" + classId + "&path=" + lec.Path;
         }
         public string announcment(System.Web.HttpRequestBase Request)
         {
@@ -90,7 +90,7 @@ namespace EAD_Project.Models
             ann.ClassID = classId;
             connection.Announcments.Add(ann);
             connection.SaveChanges();
-            return ("/Teacher/TeacherHome/?userName=" + tchrId + "&classId=" + classId);
+            return "/Teacher/TeacherHome/?userName=" + tchrId + "&classId=" + classId;
         }
     }
 }
